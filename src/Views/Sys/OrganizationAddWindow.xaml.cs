@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace TELREBEX.Client.Views.Sys
+{
+    /// <summary>
+    /// OrganizationAddWindow.xaml 的交互逻辑
+    /// </summary>
+    public partial class OrganizationAddWindow : Window
+    {
+        public OrganizationAddWindow()
+        {
+            // Loads the markup; without this call the window shows no content.
+            InitializeComponent();
+        }
+    }
+}

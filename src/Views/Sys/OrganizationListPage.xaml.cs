@@ -1,0 +1,22 @@
+using TELREBEX.Client.Models;
+using TELREBEX.Client.Utils;
+using TELREBEX.Client.Views.Menu;
+using TELREBEX.Client.Views.WIN;
+using Newtonsoft.Json;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace TELREBEX.Client.Views.Sys
+{
+    /// <summary>
+    /// OrganizationListPage.xaml 的交互逻辑
+    /// </summary>
+    public partial class OrganizationListPage : Page
+    {
+        public OrganizationListPage()
+        {
+            InitializeComponent();
+        }
+
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace TELREBEX.Client.Views.Sys.SystemSetting
+{
+    /// <summary>
+    /// OtherSettingPage.xaml 的交互逻辑
+    /// </summary>
+    public partial class OtherSettingPage : Page
+    {
+        public OtherSettingPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
