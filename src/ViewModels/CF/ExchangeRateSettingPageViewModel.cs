@@ -6,7 +6,6 @@ using System.Text;
 
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;
-using TELREBEX.Client.Resources.Locales;
 
 using TELREBEX.Client.Models;
 using System.Windows;

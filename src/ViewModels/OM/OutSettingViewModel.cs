@@ -1,4 +1,3 @@
-using TELREBEX.Client.Controls;
 using TELREBEX.Client.Models.Settings;
 using TELREBEX.Client.Utils;
 using Microsoft.Practices.Prism.Commands;

@@ -1,4 +1,3 @@
-using TELREBEX.Client.Constants;
 using TELREBEX.Client.Models.Settings;
 using TELREBEX.Client.Utils;
 using TELREBEX.Client.Views.Operate;

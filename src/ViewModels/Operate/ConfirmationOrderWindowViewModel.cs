@@ -1,15 +1,9 @@
-using TELREBEX.Client.Constants;
 using TELREBEX.Client.Data;
-using TELREBEX.Client.Events.Operate;
-using TELREBEX.Client.Events.Retrieval;
 using TELREBEX.Client.Models;
-using TELREBEX.Client.Models.Export;
 using TELREBEX.Client.Models.Settings;
 using TELREBEX.Client.Utils;
 using TELREBEX.Client.Views.Operate;
 using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Prism.Events;
-using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.ViewModel;
 using Newtonsoft.Json;
 using System;

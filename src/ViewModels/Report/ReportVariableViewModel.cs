@@ -1,4 +1,3 @@
-using TELREBEX.Client.Controls;
 using TELREBEX.Client.Utils;
 using TELREBEX.Client.Views.Report;
 using Microsoft.Practices.Prism.Commands;

@@ -324,7 +324,7 @@ namespace TELREBEX.Client.ViewModels.Sys
             {
                 try
                 {
-                    string fileString = DataRequest.QueryOne<string>("select t.template_file from t_label t where t.id = ?", this.Id);
+                    string fileString = DataRequest.QueryOne<string>("select t.template_file from t_label t where t.id = ?", new object[] { this.Id });
 
                     // The server stores the file as base64 text, matching the
                     // Convert.ToBase64String used in Save.

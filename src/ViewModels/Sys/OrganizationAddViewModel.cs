@@ -1,6 +1,5 @@
 using TELREBEX.Client.Models;
 using TELREBEX.Client.Utils;
-using TELREBEX.Client.Views.Commons;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;
 using Newtonsoft.Json;

@@ -3,8 +3,6 @@ using Microsoft.Practices.Prism.ViewModel;
 using TELREBEX.Client.Data;
 using TELREBEX.Client.Models;
 using TELREBEX.Client.Utils;
-using TELREBEX.Client.Views.Base;
-using TELREBEX.Client.Views.Common;
 using TELREBEX.Client.Views.Sys;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

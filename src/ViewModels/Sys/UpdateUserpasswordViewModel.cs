@@ -3,7 +3,6 @@ using TELREBEX.Client.Utils;
 using TELREBEX.Client.Views.User;
 using Microsoft.Practices.Prism.Commands;
 using Newtonsoft.Json;
-using Spire.Pdf;
 using System;
 using System.Windows;
 

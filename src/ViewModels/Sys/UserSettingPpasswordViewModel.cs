@@ -1,5 +1,4 @@
 using TELREBEX.Client.Models;
-using TELREBEX.Client.Resources.Theme;
 using TELREBEX.Client.Utils;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;

@@ -1,5 +1,4 @@
 using TELREBEX.Client.Models;
-using TELREBEX.Client.Resources.Locales;
 using TELREBEX.Client.Utils;
 using TELREBEX.Client.Views.Sys;
 using Microsoft.Practices.Prism.Commands;

@@ -1,7 +1,5 @@
-using TELREBEX.Client.Auxiliary;
 using TELREBEX.Client.Models;
 using TELREBEX.Client.Utils;
-using TELREBEX.Client.Views.common;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;
 using System;
@@ -455,7 +453,7 @@ namespace TELREBEX.Client.ViewModels.service
                             FROM T_CARGO
                             WHERE PACKING_LIST_ID = '{boxId}'
                         ";
-                ItemSKUData = DataRequest.Query(skuQuerySql, DataColumnUtils.Create("BOX_NUM", boxNum), DataColumnUtils.IsSelectedDefaultFalse);
+                ItemSKUData = DataRequest.Query(skuQuerySql, new DataColumn[] { DataColumnUtils.Create("BOX_NUM", boxNum), DataColumnUtils.IsSelectedDefaultFalse });
                 if (!string.IsNullOrEmpty(boxNum))
                 {
                     SkuMap[boxNum] = ItemSKUData;

@@ -1,4 +1,3 @@
-using TELREBEX.Client.Documents;
 using TELREBEX.Client.Models;
 using TELREBEX.Client.Utils;
 using TELREBEX.Client.Views.WIN;

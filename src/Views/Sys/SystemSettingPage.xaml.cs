@@ -1,7 +1,6 @@
 using TELREBEX.Client.Utils;
 using TELREBEX.Client.Views.Sys.SystemSetting;
 using TELREBEX.Client.Views.WIN;
-using Spire.Pdf;
 using System;
 using System.Windows;
 using System.Windows.Controls;

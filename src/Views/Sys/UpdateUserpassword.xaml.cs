@@ -63,19 +63,19 @@ namespace TELREBEX.Client.Views.Sys
                 var repeatPasswd = ReNewPassword.Password;
                 if (string.IsNullOrEmpty(oldPasswd))
                 {
-                    OldPasswordErrorMsg.Content = Language.Get("Lang.UpdateUserpassword.Msg1"); return;
+                    OldPasswordErrorMsg.Content = Utils.Language.Get("Lang.UpdateUserpassword.Msg1"); return;
                 }
                 if (string.IsNullOrEmpty(passowrd))
                 {
-                    NewPasswordErrorMsg.Content = Language.Get("Lang.UpdateUserpassword.Msg2"); return;
+                    NewPasswordErrorMsg.Content = Utils.Language.Get("Lang.UpdateUserpassword.Msg2"); return;
                 }
                 if (string.IsNullOrEmpty(repeatPasswd))
                 {
-                    ReNewPasswordErrorMsg.Content = Language.Get("Lang.UpdateUserpassword.Msg3"); return;
+                    ReNewPasswordErrorMsg.Content = Utils.Language.Get("Lang.UpdateUserpassword.Msg3"); return;
                 }
                 if (!repeatPasswd.Equals(passowrd))
                 {
-                    ReNewPasswordErrorMsg.Content = Language.Get("Lang.UpdateUserpassword.Msg4"); return;
+                    ReNewPasswordErrorMsg.Content = Utils.Language.Get("Lang.UpdateUserpassword.Msg4"); return;
                 }
                 var aa = new
                 {
@@ -87,7 +87,7 @@ namespace TELREBEX.Client.Views.Sys
                 var result = DataRequest.Post<int?>("/user/updateOwnPasswd", bb, 60000, true);
                 if (result.Status == "success")
                 {
-                    MessageBox.Show(Language.Get("Lang.UpdateSuccess"));
+                    MessageBox.Show(Utils.Language.Get("Lang.UpdateSuccess"));
                     var storedUser = SerializeUtils.Get<LoginSettingModel>();
                     storedUser.IsAutoLogin = false;
                     storedUser.IsRememberPassword = false;
@@ -100,7 +100,7 @@ namespace TELREBEX.Client.Views.Sys
                 }
                 else
                 {
-                    MessageBox.Show(Language.Get("Lang.UpdateFailed") + result.Message);
+                    MessageBox.Show(Utils.Language.Get("Lang.UpdateFailed") + result.Message);
                 }
             }
             catch (Exception ex)

@@ -1,0 +1,44 @@
+using System;
+using System.Data;
+
+namespace TELREBEX.Client.Models.Settings
+{
+    /// <summary>
+    /// 语音设置
+    /// </summary>
+    [Serializable]
+    public class SpeechSettingModel
+    {
+        public int Speed { get; set; }
+        public string Voice { get; set; }
+    }
+
+    /// <summary>
+    /// 扫描枪结束键
+    /// </summary>
+    [Serializable]
+    public class ScanKeyCode
+    {
+        public string KeyCode { get; set; }
+    }
+
+    /// <summary>
+    /// 打印机与纸张
+    /// </summary>
+    [Serializable]
+    public class PrinterSetting
+    {
+        public string PrinterName { get; set; }
+        public string PageSize { get; set; }
+    }
+
+    /// <summary>
+    /// 出库设置: 袋标规则与语音播报
+    /// </summary>
+    [Serializable]
+    public class OrderInputPreSettingModel
+    {
+        public bool IsReadOutVoice { get; set; }
+        public DataTable BagRuleData { get; set; }
+    }
+}
