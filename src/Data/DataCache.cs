@@ -62,12 +62,8 @@ namespace TELREBEX.Client.Data
 
         public static DataTable LoadOrganization()
         {
-            // The provider converts TYPE, STATUS and both dates to non-nullable values, so an
-            // organization never modified reports its creation date as MODIFY_DATE.
-            return Organization = DataRequest.Query(@"select o.id, o.name, o.alias, coalesce(o.type, 0) as type, o.address, o.contact, o.phone,
-                                                             o.create_user, o.create_date, o.modify_user,
-                                                             coalesce(o.modify_date, o.create_date) as modify_date,
-                                                             coalesce(o.status, 0) as status, o.memo
+            return Organization = DataRequest.Query(@"select o.id, o.name, o.alias, o.type, o.address, o.contact, o.phone,
+                                                             o.create_user, o.create_date, o.modify_user, o.modify_date, o.status, o.memo
                                                         from t_organization o order by o.id", true);
         }
 
@@ -100,8 +96,7 @@ namespace TELREBEX.Client.Data
 
         /// <summary>
         /// Reads the JSON array that the auto-add trace route screen stores under
-        /// Lang.Config.Key.4. That screen stores each action by its display name; the action is
-        /// mapped back to its token (e.g. "WEIGHING") so that callers can find it.
+        /// Lang.Config.Key.4; each action is stored by its token (e.g. "WEIGHING").
         /// </summary>
         public static List<OrderAutoTrack> LoadOrderAutoTrack()
         {
@@ -114,14 +109,11 @@ namespace TELREBEX.Client.Data
             string json = table.Rows.Count > 0 ? Converter.Convert<string>(table.Rows[0]["VALUE"]) : null;
             if (!string.IsNullOrWhiteSpace(json))
             {
-                List<StringEntry> actions = new EnumProvider().Action;
                 foreach (JToken item in JArray.Parse(json))
                 {
-                    string action = Converter.Convert<string>(Value(item["action"]));
-                    StringEntry entry = actions.Find(a => a.Name == action || a.Value == action);
                     list.Add(new OrderAutoTrack()
                     {
-                        Action = entry == null ? action : entry.Value,
+                        Action = Converter.Convert<string>(Value(item["action"])),
                         AutoAdd = Converter.Convert<bool?>(Value(item["status"])),
                         TrackingName = Converter.Convert<string>(Value(item["trackingName"])),
                         TrackingAlias = Converter.Convert<string>(Value(item["trackingAlias"])),

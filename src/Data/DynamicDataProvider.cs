@@ -52,9 +52,9 @@ namespace TELREBEX.Client.Data
                 }
                 if (Optional)
                 {
-                    // The placeholder row is inserted into the table itself. When the table came
-                    // from DataCache.Role, each read with Optional set adds another "None" row to
-                    // that shared table.
+                    // The placeholder row is inserted into a copy, so the shared cached table
+                    // never gains a "None" row.
+                    table = table.Copy();
                     DataRow row = table.NewRow();
                     row["NAME"] = Language.Get("Lang.None");
                     table.Rows.InsertAt(row, 0);
@@ -262,8 +262,8 @@ namespace TELREBEX.Client.Data
                 }
                 if (Optional)
                 {
-                    // As with Role, the "All" row is inserted into the table that may be the
-                    // shared cached instance, so repeated reads add more rows.
+                    // As with Role, the "All" row is inserted into a copy of the cached table.
+                    table = table.Copy();
                     DataRow row = table.NewRow();
                     row["NAME"] = Language.Get("Lang.All");
                     table.Rows.InsertAt(row, 0);
@@ -298,9 +298,9 @@ namespace TELREBEX.Client.Data
                         Contact = Converter.Convert<string>(table.Rows[i]["CONTACT"]),
                         Phone = Converter.Convert<string>(table.Rows[i]["PHONE"]),
                         CreateUser = Converter.Convert<string>(table.Rows[i]["CREATE_USER"]),
-                        CreateDate = Converter.Convert<DateTime>(table.Rows[i]["CREATE_DATE"]),
+                        CreateDate = Converter.Convert<DateTime?>(table.Rows[i]["CREATE_DATE"]),
                         ModifyUser = Converter.Convert<string>(table.Rows[i]["MODIFY_USER"]),
-                        ModifyDate = Converter.Convert<DateTime>(table.Rows[i]["MODIFY_DATE"]),
+                        ModifyDate = Converter.Convert<DateTime?>(table.Rows[i]["MODIFY_DATE"]),
                         Status = Converter.Convert<short>(table.Rows[i]["STATUS"]),
                         Memo = Converter.Convert<string>(table.Rows[i]["MEMO"])
                     };
