@@ -29,7 +29,7 @@ namespace TELREBEX.Client.Models.Settings
     public class PrinterSetting
     {
         public string PrinterName { get; set; }
-        public string PageSize { get; set; }
+        public string PaperName { get; set; }
     }
 
     /// <summary>
@@ -39,6 +39,21 @@ namespace TELREBEX.Client.Models.Settings
     public class OrderInputPreSettingModel
     {
         public bool IsReadOutVoice { get; set; }
-        public DataTable BagRuleData { get; set; }
+
+        /// <summary>
+        /// 袋标规则: 未保存过时为空表
+        /// </summary>
+        public DataTable BagRuleData { get; set; } = NewBagRuleData();
+
+        private static DataTable NewBagRuleData()
+        {
+            DataTable table = new DataTable("BagRule");
+            table.Columns.Add("IsSelected", typeof(bool));
+            foreach (string column in new[] { "Name", "Prefix", "CharacterSize", "BagRule", "Description" })
+            {
+                table.Columns.Add(column);
+            }
+            return table;
+        }
     }
 }

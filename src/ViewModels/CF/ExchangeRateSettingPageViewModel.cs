@@ -156,7 +156,7 @@ namespace TELREBEX.Client.ViewModels.CF
                         }
                         else
                         {
-                            MessageBox.Show(Language.Get("Lang.DeleteFailed") + " " + result.Message);
+                            MessageBox.Show(Language.Get("Lang.SaveFailed") + " " + result.Message);
                         }
                     }
                     catch (Exception ex)

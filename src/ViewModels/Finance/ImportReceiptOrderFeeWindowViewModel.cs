@@ -338,7 +338,7 @@ namespace TELREBEX.Client.ViewModels.Finance
                                                 FROM T_ORDER T
                                                 LEFT JOIN T_CLIENT C ON C.ID =T.CLIENT_ID
                                                 WHERE T.WAYBILL_NUM = '{0}'", waybillNum.Replace("'", "''"));
-                            sellerRow = DataRequest.QueryDictionary(sqlSeller, null, true);
+                            sellerRow = DataRequest.QueryDictionary(sqlSeller, null, false);
                             if (sellerRow == null || sellerRow.Count == 0)
                             {
                                 newRow["HINT_INFORMATION"] = Language.Get("Lang.HintInformation.5");

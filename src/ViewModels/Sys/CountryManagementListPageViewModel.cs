@@ -303,7 +303,7 @@ namespace TELREBEX.Client.ViewModels.Sys
                 .Select(i => i["ID"].ToString()).ToList();
                 if (deleteList.Count > 0)
                 {
-                    var r = MessageBox.Show(Language.Get("Lang.ConfirmDeleteSelected", "Lang.Order"), Language.Get("Lang.Title.Hint"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
+                    var r = MessageBox.Show(Language.Get("Lang.ConfirmDeleteSelected", "Lang.Country"), Language.Get("Lang.Title.Hint"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
 
                     if (r == MessageBoxResult.OK)
                     {

@@ -165,7 +165,7 @@ namespace TELREBEX.Client.ViewModels.Sys
             }
             else
             {
-                MessageBoxResult result = MessageBox.Show(Language.Get("Lang.ConfirmDelete", "Lang.PriceList"), Language.Get("Lang.Title.Hint"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
+                MessageBoxResult result = MessageBox.Show(Language.Get("Lang.ConfirmDelete", "Lang.SurfaceLabelTemplate"), Language.Get("Lang.Title.Hint"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
                 if (result == MessageBoxResult.OK)
                 {
                     var param = new { id = this.Id };
@@ -204,7 +204,7 @@ namespace TELREBEX.Client.ViewModels.Sys
 
                 if (string.IsNullOrEmpty(param.name))
                 {
-                    MessageBox.Show(Language.Get("Lang.Validate.Required", "Lang.Code"));
+                    MessageBox.Show(Language.Get("Lang.Validate.Required", "Lang.Name"));
                     return;
                 }
                 if (string.IsNullOrEmpty(param.type))
@@ -244,7 +244,7 @@ namespace TELREBEX.Client.ViewModels.Sys
 
                 if (string.IsNullOrEmpty(param.name))
                 {
-                    MessageBox.Show(Language.Get("Lang.Validate.Required", "Lang.Code"));
+                    MessageBox.Show(Language.Get("Lang.Validate.Required", "Lang.Name"));
                     return;
                 }
                 if (string.IsNullOrEmpty(param.type))

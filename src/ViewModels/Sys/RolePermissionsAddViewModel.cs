@@ -97,7 +97,7 @@ namespace TELREBEX.Client.ViewModels.Sys
 	                                t.status
                                 from
 	                                t_role t where t.id=?";
-                Data = Utils.DataRequest.QueryDictionary(sql, new object[] { Id });
+                Data = Utils.DataRequest.QueryDictionary(sql, new object[] { Id }, true);
 
             }
             catch (Exception ex)

@@ -314,7 +314,7 @@ namespace TELREBEX.Client.ViewModels.Sys
             columns.Add(new Export.ExcelGridTextColumn(Language.Get("Lang.TrackCode"), "CODE"));
             columns.Add(new Export.ExcelGridTextColumn(Language.Get("Lang.Name"), "NAME"));
             columns.Add(new Export.ExcelGridTextColumn(Language.Get("Lang.Alias"), "ALIAS"));
-            columns.Add(new Export.ExcelGridTextColumn(Language.Get("Lang.TrackSate"), "TRACKING_STATUS"));
+            columns.Add(new Export.ExcelGridTextColumn(Language.Get("Lang.TrackSate"), "TRACK_STATUS"));
             ExportWindow win = new ExportWindow();
             (win.DataContext as ExportViewModel).DataSouce = DataTable;
             (win.DataContext as ExportViewModel).Columns = columns;

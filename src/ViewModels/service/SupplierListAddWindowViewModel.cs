@@ -110,6 +110,8 @@ namespace TELREBEX.Client.ViewModels.service
             private set;
         }
 
+        public DelegateCommand ExportCommand { get; private set; }
+
         public int? IsUpdate
         {
             get
@@ -352,6 +354,7 @@ namespace TELREBEX.Client.ViewModels.service
             this.AddSKULineCommand = new DelegateCommand(this.AddSKULine);
             this.DeleteSKULineCommand = new DelegateCommand(this.DeleteSKULine);
             this.BoxClickCommand = new DelegateCommand(this.ClickBoxLine);
+            this.ExportCommand = new DelegateCommand(this.Export);
         }
 
         private void Query()
@@ -416,10 +419,6 @@ namespace TELREBEX.Client.ViewModels.service
                     for (int i = ItemRealBoxsData.Rows.Count - 1; i >= 0; --i)
                     {
                         DataRow row = ItemRealBoxsData.Rows[i];
-                        if (i == 0)
-                        {
-                            row["IsSelected"] = true;
-                        }
                         int? id = Converter.Convert<int?>(row["ID"] == null ? null : row["ID"]);
                         if (id == null)
                         {

@@ -10,11 +10,13 @@ namespace TELREBEX.Client.Views.Customer
     public partial class CustomerDataManagementInputWindow : Window
     {
         /// <summary>
-        /// Loads XAML only; any DataContext must come from the markup or the caller.
+        /// The view model comes from the markup; its Query runs when the window loads, after the
+        /// opener has set Id.
         /// </summary>
         public CustomerDataManagementInputWindow()
         {
             InitializeComponent();
+            Loaded += (s, e) => ((CustomerDataManagementInputViewModel)DataContext).QueryCommand.Execute();
         }
     }
 }

@@ -1,4 +1,5 @@
-using TELREBEX.Client.ViewModels.FC;
+using TELREBEX.Client.ViewModels;
+using System.Windows;
 using System.Windows.Controls;
 
 namespace TELREBEX.Client.Views.FC
@@ -6,11 +7,22 @@ namespace TELREBEX.Client.Views.FC
 	public partial class ServiceProviderManagementPage : Page
 	{
 		/// <summary>
-		/// Only loads the XAML; provider management is bound through the page's data context.
+		/// Loads the XAML, which creates the view model; the provider list is queried when the page is loaded.
 		/// </summary>
 		public ServiceProviderManagementPage()
 		{
 			InitializeComponent();
+			Loaded += (s, e) => ((ServiceProviderManagementViewModel)DataContext).QueryCommand.Execute();
+		}
+
+		private void Search_Click(object sender, RoutedEventArgs e)
+		{
+			((ServiceProviderManagementViewModel)DataContext).SearchAction(SearchText.Text);
+		}
+
+		private void Grid_SelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			((ServiceProviderManagementViewModel)DataContext).SelectionChangeCommand.Execute();
 		}
 	}
 }

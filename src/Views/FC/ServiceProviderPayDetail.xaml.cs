@@ -11,6 +11,7 @@ namespace TELREBEX.Client.Views.FC
         {
             InitializeComponent();
             DataContext = new ServiceProviderPayDetailViewModel();
+            Loaded += (s, e) => ((ServiceProviderPayDetailViewModel)DataContext).LoadedCommand.Execute();
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 
 namespace TELREBEX.Client.Views.Operate
@@ -13,5 +14,17 @@ namespace TELREBEX.Client.Views.Operate
         }
 
         public decimal? Weight { get; set; }
+
+        /// <summary>
+        /// After a successful update, the new weight that the view-model handed back is shown.
+        /// </summary>
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+            if (DialogResult == true)
+            {
+                MessageBox.Show(Utils.Language.Get("Lang.UpdateSkuWeight.Done", Weight));
+            }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Windows;
+using TELREBEX.Client.ViewModels.Sys;
 
 namespace TELREBEX.Client.Views.Sys
 {
@@ -10,6 +11,7 @@ namespace TELREBEX.Client.Views.Sys
         public CountryManagementAddWindow()
         {
             InitializeComponent();
+            Loaded += (s, e) => ((CountryManagementAddWindowViewModel)DataContext).QueryCommand.Execute();
         }
     }
 }

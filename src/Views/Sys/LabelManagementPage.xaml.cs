@@ -1,5 +1,6 @@
 using TELREBEX.Client.Models;
 using TELREBEX.Client.Utils;
+using TELREBEX.Client.ViewModels.Sys;
 using TELREBEX.Client.Views.WIN;
 using Newtonsoft.Json;
 using System.Windows;
@@ -15,6 +16,12 @@ namespace TELREBEX.Client.Views.Sys
         public LabelManagementPage()
         {
             InitializeComponent();
+            Loaded += (s, e) => ((LabelManagementViewModel)DataContext).QueryCommand.Execute();
+        }
+
+        private void Templates_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((LabelManagementViewModel)DataContext).SelectionChangeCommand.Execute();
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using TELREBEX.Client.ViewModels.Sys;
 
 namespace TELREBEX.Client.Views.Sys
 {
@@ -12,6 +13,7 @@ namespace TELREBEX.Client.Views.Sys
         {
             // Loads the markup; without this call the window shows no content.
             InitializeComponent();
+            Loaded += (s, e) => ((OrganizationAddViewModel)DataContext).QueryCommand.Execute();
         }
     }
 }

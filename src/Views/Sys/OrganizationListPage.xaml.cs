@@ -1,5 +1,6 @@
 using TELREBEX.Client.Models;
 using TELREBEX.Client.Utils;
+using TELREBEX.Client.ViewModels.Sys;
 using TELREBEX.Client.Views.Menu;
 using TELREBEX.Client.Views.WIN;
 using Newtonsoft.Json;
@@ -16,6 +17,11 @@ namespace TELREBEX.Client.Views.Sys
         public OrganizationListPage()
         {
             InitializeComponent();
+        }
+
+        private void Search_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            ((OrganizationListViewModel)DataContext).SearchAction(((TextBox)sender).Text);
         }
 
     }

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using TELREBEX.Client.ViewModels.Sys;
 
 namespace TELREBEX.Client.Views.Sys
 {
@@ -12,6 +13,7 @@ namespace TELREBEX.Client.Views.Sys
         {
             // Named XAML elements become fields, assigned only during this call.
             InitializeComponent();
+            Loaded += (s, e) => ((SettingPermissionsViewModel)DataContext).QueryCommand.Execute();
         }
     }
 }

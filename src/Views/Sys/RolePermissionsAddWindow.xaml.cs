@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using TELREBEX.Client.ViewModels.Sys;
 
 namespace TELREBEX.Client.Views.Sys
 {
@@ -12,6 +13,7 @@ namespace TELREBEX.Client.Views.Sys
         {
             // Wires handlers declared in the markup; none fire before this call.
             InitializeComponent();
+            Loaded += (s, e) => ((RolePermissionsAddViewModel)DataContext).QueryCommand.Execute();
         }
 
        

@@ -1,3 +1,4 @@
+using TELREBEX.Client.ViewModels.Sys;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -12,6 +13,7 @@ namespace TELREBEX.Client.Views.Sys
         {
             // Generated from the XAML; the x:Class there must name this class.
             InitializeComponent();
+            Loaded += (s, e) => ((TrackSettingInputViewModel)DataContext).QueryCommand.Execute();
         }
 
        

@@ -1,3 +1,5 @@
+using TELREBEX.Client.ViewModels.Sys;
+using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -11,6 +13,16 @@ namespace TELREBEX.Client.Views.Sys
         public TrackSettingPage()
         {
             InitializeComponent();
+        }
+
+        private void Search_Click(object sender, RoutedEventArgs e)
+        {
+            ((TrackSettingViewModel)DataContext).SearchAction(keyword.Text);
+        }
+
+        private void IsSelected_Click(object sender, RoutedEventArgs e)
+        {
+            ((TrackSettingViewModel)DataContext).Select(((DataRowView)((CheckBox)sender).DataContext)["ID"].ToString());
         }
     }
 }

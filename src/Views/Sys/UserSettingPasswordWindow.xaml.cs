@@ -1,3 +1,4 @@
+using TELREBEX.Client.ViewModels.Sys;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -14,6 +15,7 @@ namespace TELREBEX.Client.Views.Sys
         public UserSettingPpasswordWindow()
         {
             InitializeComponent();
+            Loaded += (s, e) => ((UserSettingPpasswordViewModel)DataContext).QueryCommand.Execute();
         }
 
        

@@ -1,3 +1,4 @@
+using TELREBEX.Client.ViewModels.Sys;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -12,6 +13,7 @@ namespace TELREBEX.Client.Views.Sys
         {
             // Must run first in the constructor; it creates every XAML-declared control.
             InitializeComponent();
+            Loaded += (s, e) => ((WarehouseManagementUpdateWindowViewModel)DataContext).QueryCommand.Execute();
         }
     }
 }

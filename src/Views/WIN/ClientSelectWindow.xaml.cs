@@ -15,5 +15,18 @@ namespace TELREBEX.Client.Views.WIN
         public object ClientId { get; set; }
 
         public string ClientName { get; set; }
+
+        private void Ok_Click(object sender, RoutedEventArgs e)
+        {
+            Models.Customer client = ClientGrid.SelectedItem as Models.Customer;
+            if (client == null)
+            {
+                MessageBox.Show(Utils.Language.Get("Lang.PleaseSelectedOne"));
+                return;
+            }
+            ClientId = client.Id;
+            ClientName = client.Name;
+            DialogResult = true;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using TELREBEX.Client.ViewModels;
 using System.Windows;
 
 namespace TELREBEX.Client.Views.WIN
@@ -10,6 +11,7 @@ namespace TELREBEX.Client.Views.WIN
         public TrackSelectedWindow()
         {
             InitializeComponent();
+            Loaded += (s, e) => ((TrackSelectedViewModel)DataContext).QueryCommand.Execute();
         }
     }
 }

@@ -187,10 +187,10 @@ namespace TELREBEX.Client.ViewModels.Sys.SystemSetting
                 {
                     foreach (StringEntry action in Actions)
                     {
-                        if (dt.Select("ACTION   =   '" + action.Name + "'").Length.Equals(0)) //如果Select为空                            
+                        if (dt.Select("ACTION   =   '" + action.Value + "'").Length.Equals(0)) //如果Select为空                            
                         {
                             row = dt.NewRow();
-                            row["ACTION"] = Converter.Convert<string>(action.Name);
+                            row["ACTION"] = Converter.Convert<string>(action.Value);
                             row["AUTOADD"] = false;
                             dt.Rows.Add(row);
                         }

@@ -1,3 +1,4 @@
+using TELREBEX.Client.ViewModels.Sys.SystemSetting;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -11,6 +12,7 @@ namespace TELREBEX.Client.Views.Sys.SystemSetting
         public AutoAddTraceRoutePage()
         {
             InitializeComponent();
+            Loaded += (s, e) => ((AutoAddTraceRouteViewModel)DataContext).QueryCommand.Execute();
         }
     }
 }
