@@ -1,4 +1,5 @@
 using TELREBEX.Client.ViewModels;
+using TELREBEX.Client.ViewModels.FC;
 using System.Windows;
 using System.Windows.Controls;
 
