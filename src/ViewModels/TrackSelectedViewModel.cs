@@ -9,8 +9,8 @@ namespace TELREBEX.Client.ViewModels
 {
     /// <summary>
     /// Picker of one tracking step (t_tracking_config). OK hands the chosen row back in DataRow
-    /// (columns TRACKING_STATUS, NAME, ALIAS) and in TrackingStatus, StandardInfo (the name) and
-    /// LocalInfo (the alias), then closes the window with DialogResult true.
+    /// (columns TRACKING_STATUS, NAME, ALIAS), read also as TrackingStatus, StandardInfo (the name)
+    /// and LocalInfo (the alias), then closes the window with DialogResult true.
     /// </summary>
     public class TrackSelectedViewModel : NotificationObject
     {
@@ -58,37 +58,19 @@ namespace TELREBEX.Client.ViewModels
             }
         }
 
-        private string _trackingStatus;
         public string TrackingStatus
         {
-            get { return this._trackingStatus; }
-            set
-            {
-                this._trackingStatus = value;
-                this.RaisePropertyChanged("TrackingStatus");
-            }
+            get { return Converter.Convert<string>(DataRow?["TRACKING_STATUS"]); }
         }
 
-        private string _localInfo;
         public string LocalInfo
         {
-            get { return this._localInfo; }
-            set
-            {
-                this._localInfo = value;
-                this.RaisePropertyChanged("LocalInfo");
-            }
+            get { return Converter.Convert<string>(DataRow?["ALIAS"]); }
         }
 
-        private string _standardInfo;
         public string StandardInfo
         {
-            get { return this._standardInfo; }
-            set
-            {
-                this._standardInfo = value;
-                this.RaisePropertyChanged("StandardInfo");
-            }
+            get { return Converter.Convert<string>(DataRow?["NAME"]); }
         }
 
         /// <summary>
@@ -121,9 +103,6 @@ namespace TELREBEX.Client.ViewModels
                 return;
             }
             DataRow = Row.Row;
-            TrackingStatus = Converter.Convert<string>(DataRow["TRACKING_STATUS"]);
-            StandardInfo = Converter.Convert<string>(DataRow["NAME"]);
-            LocalInfo = Converter.Convert<string>(DataRow["ALIAS"]);
             window.DialogResult = true;
         }
     }

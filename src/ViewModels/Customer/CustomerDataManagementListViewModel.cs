@@ -121,19 +121,7 @@ namespace TELREBEX.Client.ViewModels.Customer
         /// </summary>
         public void Add()
         {
-            try
-            {
-                var win = new CustomerDataManagementInputWindow();
-                (win.DataContext as CustomerDataManagementInputViewModel).Id = null;
-                if (win.ShowDialog() == true)
-                {
-                    this.Query();
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
+            Edit(null);
         }
 
         /// <summary>
@@ -146,10 +134,18 @@ namespace TELREBEX.Client.ViewModels.Customer
                 MessageBox.Show(Language.Get("Lang.PleaseCheckTheSata"));
                 return;
             }
+            Edit(Converter.Convert<int?>(this.Row["ID"]));
+        }
+
+        /// <summary>
+        /// 打开客户编辑窗口(id 为空时新增), 保存后重新检索
+        /// </summary>
+        private void Edit(int? id)
+        {
             try
             {
                 var win = new CustomerDataManagementInputWindow();
-                (win.DataContext as CustomerDataManagementInputViewModel).Id = Converter.Convert<int?>(this.Row["ID"]);
+                (win.DataContext as CustomerDataManagementInputViewModel).Id = id;
                 if (win.ShowDialog() == true)
                 {
                     this.Query();

@@ -42,7 +42,7 @@ namespace TELREBEX.Client.Views.Sys
             }
         }
 
-        private static string MD5Encrypt32(string password)
+        internal static string MD5Encrypt32(string password)
         {
             MD5 md5 = new MD5CryptoServiceProvider();
             byte[] t = md5.ComputeHash(Encoding.GetEncoding("utf-8").GetBytes(password));

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using System.Text;
 using System.Windows;
 using TELREBEX.Client.Models;
 using TELREBEX.Client.Utils;
 using TELREBEX.Client.Views.Menu;
+using TELREBEX.Client.Views.Sys;
 
 namespace TELREBEX.Client.Views.User
 {
@@ -30,7 +29,7 @@ namespace TELREBEX.Client.Views.User
             }
             LoginSettingModel login = SerializeUtils.Get<LoginSettingModel>();
             login.Account = account;
-            login.Password = MD5Encrypt32(password);
+            login.Password = UpdateUserpassword.MD5Encrypt32(password);
             login.Permission = null;
             Dictionary<string, object> user = DataRequest.QueryDictionary("SELECT s.ID, r.PERMISSION FROM t_user s LEFT JOIN t_role r ON r.id = s.role_id WHERE s.account = ?", new object[] { account }, false);
             if (user == null)
@@ -53,16 +52,6 @@ namespace TELREBEX.Client.Views.User
             SerializeUtils.Save<LoginSettingModel>();
             new MainWindow().Show();
             Close();
-        }
-
-        private static string MD5Encrypt32(string password)
-        {
-            StringBuilder sb = new StringBuilder();
-            foreach (byte b in MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(password)))
-            {
-                sb.Append(b.ToString("x2"));
-            }
-            return sb.ToString();
         }
     }
 }
