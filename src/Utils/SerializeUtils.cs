@@ -11,6 +11,7 @@ namespace TELREBEX.Client.Utils
     public static class SerializeUtils
     {
         public static Dictionary<Type, object> dic = new Dictionary<Type, object>();
+        private static readonly Dictionary<Type, object> handedOut = new Dictionary<Type, object>();
 
         private static string FileOf(Type type)
         {
@@ -41,16 +42,17 @@ namespace TELREBEX.Client.Utils
                 }
                 dic[typeof(T)] = value;
             }
+            handedOut[typeof(T)] = value;
             return (T)value;
         }
 
         /// <summary>
-        /// 保存缓存中的实例
+        /// 保存缓存中的实例; 缓存项已被清空时, 保存 Get 最后交出的实例
         /// </summary>
         public static void Save<T>()
         {
             object value;
-            if (dic.TryGetValue(typeof(T), out value) && value != null)
+            if ((dic.TryGetValue(typeof(T), out value) && value != null) || handedOut.TryGetValue(typeof(T), out value))
             {
                 using (FileStream stream = File.Create(FileOf(typeof(T))))
                 {

@@ -357,10 +357,13 @@ namespace TELREBEX.Client.ViewModels.Operate
                                                     order by pl.id
                                                     ", OrderId);
                 var boxTable = DataRequest.Query(sql2);
-                // If the order has no boxes, the box list and the SKU grid keep their earlier
-                // contents.
+                // If the order has no boxes, the box list, the SKU grid and the loaded SKU tables
+                // are emptied.
                 if (boxTable == null || boxTable.Rows.Count == 0)
                 {
+                    BoxNumsList = new ObservableCollection<BoxNumItem>();
+                    initDataTable();
+                    SkuDictionary.Clear();
 
                     return;
                 }

@@ -176,7 +176,10 @@ namespace TELREBEX.Client.ViewModels.Sys
                     if (!Boolean.Parse(DataTable.Rows[i]["IsSelected"].ToString()))
                     {
                         if (IsSelectAll == true)
-                            IsSelectAll = false;
+                        {
+                            _IsSelectAll = false;
+                            RaisePropertyChanged("IsSelectAll");
+                        }
                     }
                     else if (Boolean.Parse(DataTable.Rows[i]["IsSelected"].ToString()))
                     {

@@ -480,6 +480,8 @@ namespace TELREBEX.Client.ViewModels.service
         {
             try
             {
+                saveOldSkuItems();
+
                 List<object> realData = RealBoxItemData();
 
                 string dataStr = Newtonsoft.Json.JsonConvert.SerializeObject(realData);

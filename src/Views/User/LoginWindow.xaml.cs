@@ -1,6 +1,7 @@
-using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Windows;
+using TELREBEX.Client.Data;
 using TELREBEX.Client.Models;
 using TELREBEX.Client.Utils;
 using TELREBEX.Client.Views.Menu;
@@ -31,12 +32,13 @@ namespace TELREBEX.Client.Views.User
             login.Account = account;
             login.Password = UpdateUserpassword.MD5Encrypt32(password);
             login.Permission = null;
-            Dictionary<string, object> user = DataRequest.QueryDictionary("SELECT s.ID, r.PERMISSION FROM t_user s LEFT JOIN t_role r ON r.id = s.role_id WHERE s.account = ?", new object[] { account }, false);
-            if (user == null)
+            DataTable users = DataRequest.Query("SELECT s.ID, r.PERMISSION FROM t_user s LEFT JOIN t_role r ON r.id = s.role_id WHERE s.account = ?", new object[] { account });
+            if (users == null || users.Rows.Count == 0)
             {
                 MessageBox.Show(Utils.Language.Get("Lang.LoginFailed"));
                 return;
             }
+            DataRow user = users.Rows[0];
             login.Id = Converter.Convert<int?>(user["ID"]);
             login.Permission = new Dictionary<string, bool>();
             foreach (Perm perm in PermissionListUtil.GetAllpermissionDic2(Converter.Convert<string>(user["PERMISSION"])))
@@ -50,6 +52,7 @@ namespace TELREBEX.Client.Views.User
                 }
             }
             SerializeUtils.Save<LoginSettingModel>();
+            DataCache.LoadOrderAutoTrack();
             new MainWindow().Show();
             Close();
         }
