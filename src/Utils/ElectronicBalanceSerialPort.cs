@@ -101,11 +101,11 @@ namespace TELREBEX.Client.Utils
             lock (_lock)
             {
                 Close();
-                PortName = portName;
-                BaudRate = baudRate;
                 SerialPort port = new SerialPort(portName, baudRate, Parity.None, dataBits, StopBits.One);
                 port.DataReceived += Port_DataReceived;
                 port.Open();
+                PortName = portName;
+                BaudRate = baudRate;
                 _port = port;
             }
         }
@@ -126,43 +126,30 @@ namespace TELREBEX.Client.Utils
 
         private static void Port_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            // This runs on a pool thread, where an uncaught exception would end the program.
-            try
+            string[] lines;
+            lock (_lock)
             {
-                string[] lines;
-                lock (_lock)
+                SerialPort port = sender as SerialPort;
+                if (port == null || port != _port || !port.IsOpen)
                 {
-                    SerialPort port = sender as SerialPort;
-                    if (port == null || port != _port || !port.IsOpen)
-                    {
-                        return;
-                    }
-                    _buffer += port.ReadExisting();
-                    int end = _buffer.LastIndexOfAny(new[] { '\r', '\n' });
-                    if (end < 0)
-                    {
-                        // A scale that never ends its lines must not grow the buffer forever.
-                        if (_buffer.Length > 1024)
-                        {
-                            _buffer = "";
-                        }
-                        return;
-                    }
-                    lines = _buffer.Substring(0, end).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
-                    _buffer = _buffer.Substring(end + 1);
+                    return;
                 }
-                foreach (string line in lines)
+                _buffer += port.ReadExisting();
+                int end = _buffer.LastIndexOfAny(new[] { '\r', '\n' });
+                if (end < 0)
                 {
-                    Match match = _number.Match(line);
-                    if (match.Success && decimal.TryParse(Regex.Replace(match.Value, @"\s", ""), NumberStyles.Float, CultureInfo.InvariantCulture, out decimal weight))
-                    {
-                        DataReceived?.Invoke(weight);
-                    }
+                    return;
                 }
+                lines = _buffer.Substring(0, end).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                _buffer = _buffer.Substring(end + 1);
             }
-            catch (Exception ex)
+            foreach (string line in lines)
             {
-                _logger.Warn(ex, "电子秤数据读取失败");
+                Match match = _number.Match(line);
+                if (match.Success && decimal.TryParse(Regex.Replace(match.Value, @"\s", ""), NumberStyles.Float, CultureInfo.InvariantCulture, out decimal weight))
+                {
+                    DataReceived?.Invoke(weight);
+                }
             }
         }
     }

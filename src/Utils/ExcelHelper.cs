@@ -36,7 +36,7 @@ namespace TELREBEX.Client.Utils
                 for (int i = Math.Max((int)headerRow.FirstCellNum, 0); i < headerRow.LastCellNum; i++)
                 {
                     string header = CellText(headerRow.GetCell(i))?.Trim();
-                    if (header != null && headers.TryGetValue(header, out string field) && !columns.ContainsValue(field))
+                    if (header != null && headers.TryGetValue(header, out string field))
                     {
                         columns[i] = field;
                     }

@@ -10,9 +10,6 @@ namespace TELREBEX.Client.Utils
     /// </summary>
     public static class Language
     {
-        private const string DefaultLocale = "pack://application:,,,/TELREBEX.Client;component/Resources/Locales/zh-CN.xaml";
-        private static ResourceDictionary _fallback;
-
         public static string Get(string key)
         {
             return Find(key) ?? "";
@@ -55,29 +52,12 @@ namespace TELREBEX.Client.Utils
             }
             try
             {
-                ResourceDictionary resources = Application.Current != null ? Application.Current.Resources : Fallback();
-                return resources[key] as string;
+                return Application.Current.Resources[key] as string;
             }
             catch (Exception)
             {
                 return null;
             }
-        }
-
-        private static ResourceDictionary Fallback()
-        {
-            if (_fallback == null)
-            {
-                try
-                {
-                    _fallback = new ResourceDictionary { Source = new Uri(DefaultLocale) };
-                }
-                catch (Exception)
-                {
-                    _fallback = new ResourceDictionary();
-                }
-            }
-            return _fallback;
         }
     }
 }

@@ -1,6 +1,4 @@
 using Microsoft.Practices.Prism.ViewModel;
-using System.Collections.Generic;
-using System.Data;
 
 namespace TELREBEX.Client.ViewModels.Operate
 {

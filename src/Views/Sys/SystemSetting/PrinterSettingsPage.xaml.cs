@@ -1,4 +1,3 @@
-using System.Windows;
 using System.Windows.Controls;
 
 namespace TELREBEX.Client.Views.Sys.SystemSetting

@@ -1,5 +1,4 @@
 using TELREBEX.Client.ViewModels.Sys.SystemSetting;
-using System.Windows;
 using System.Windows.Controls;
 
 namespace TELREBEX.Client.Views.Sys.SystemSetting
