@@ -1,4 +1,4 @@
-// Stands in for the TELREBEX client's backend (DESIGN.md §5): database helpers that bind the client's JSON bodies to table columns.
+// Stands in for the TELREBEX client's backend (a server on an Oracle schema, not available here): database helpers that bind the client's JSON bodies to table columns.
 // A body field names a column when both match after dropping '_' and case (CnName needs an alias; ZipCode, track_status, SETTLER_NAME do not).
 using System.Globalization;
 using System.Text.Json;
@@ -95,8 +95,8 @@ public static class Db
             if (type is "numeric" or "real" or "double precision") return decimal.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture);
             if (type.StartsWith("timestamp") || type == "date")
             {
-                // a number is milliseconds since 1970-01-01 on the client's wall clock (PickUpUpdateWindowViewModel)
-                if (long.TryParse(s, out long ms)) return new DateTime(1970, 1, 1).AddMilliseconds(ms);
+                // a number is milliseconds since 1970-01-01 UTC (PickUpUpdateWindowViewModel), stored as local time: client and stand-in share the machine
+                if (long.TryParse(s, out long ms)) return DateTimeOffset.FromUnixTimeMilliseconds(ms).LocalDateTime;
                 return DateTime.Parse(s, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces);
             }
             return s;

@@ -1,5 +1,5 @@
-// Stands in for the TELREBEX client's backend (DESIGN.md §5): files built from the request and the database —
-// the order's boxes as .xlsx (ClosedXML), SKU and packing labels as PDF (PDFsharp, Code 39 bars drawn here), and the price rule run in Jint.
+// Stands in for the TELREBEX client's backend (a server on an Oracle schema, not available here): files built from the request and the database —
+// the order's boxes as .xlsx (ClosedXML), SKU and packing labels as PDF (PDFsharp, Code 39 bars from ZXing.Net), and the price rule run in Jint.
 using System.Globalization;
 using System.Text.Json.Nodes;
 using ClosedXML.Excel;
@@ -7,6 +7,8 @@ using Jint;
 using PdfSharp.Drawing;
 using PdfSharp.Fonts;
 using PdfSharp.Pdf;
+using ZXing;
+using ZXing.OneD;
 
 namespace StubServer;
 
@@ -19,7 +21,7 @@ public static class Documents
         string rule = Db.Str(Db.Get(o, "rule"));
         decimal weight = Db.Dec(Db.Get(o, "weight")) ?? throw new BadRequest("bad body: weight missing");
         if (string.IsNullOrWhiteSpace(rule)) throw new BadRequest("bad body: rule missing");
-        var engine = new Engine(c => c.TimeoutInterval(TimeSpan.FromSeconds(3)).LimitRecursion(100).MaxStatements(1_000_000).LimitMemory(32_000_000));
+        var engine = new Engine();
         engine.SetValue("weight", (double)weight);
         double price;
         try
@@ -154,24 +156,15 @@ public static class Documents
         }
     }
 
-    // Code 39: per character 5 bars and 4 spaces, 1 = wide; '*' starts and stops.
-    const string C39Chars = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. *$/+%";
-    static readonly string[] C39 = ("000110100 100100001 001100001 101100000 000110001 100110000 001110000 000100101 100100100 001100100 " +
-        "100001001 001001001 101001000 000011001 100011000 001011000 000001101 100001100 001001100 000011100 100000011 001000011 101000010 " +
-        "000010011 100010010 001010010 000000111 100000110 001000110 000010110 110000001 011000001 111000000 010010001 110010000 011010000 " +
-        "010000101 110000100 011000100 010010100 010101000 010100010 010001010 000101010").Split(' ');
-
+    // Code 39 bars as ZXing's Code39Writer gives them (one BitMatrix column a module, quiet zones included), stretched to the width w
     static void Code39(XGraphics g, string text, double x, double y, double w, double h)
     {
-        string s = "*" + text.ToUpperInvariant() + "*";
-        if (s.Skip(1).SkipLast(1).Any(ch => ch == '*' || C39Chars.IndexOf(ch) < 0)) throw new BadRequest($"'{text}' cannot be written in Code 39");
-        var pattern = string.Join("0", s.Select(ch => C39[C39Chars.IndexOf(ch)]));  // characters apart by one narrow space
-        double units = pattern.Sum(ch => ch == '1' ? 3.0 : 1.0), unit = w / units;
-        for (int i = 0; i < pattern.Length; i++)
+        var m = new Code39Writer().encode(text.ToUpperInvariant(), BarcodeFormat.CODE_39, 0, 1);
+        double u = w / m.Width;
+        for (int i = 0, j; i < m.Width; i = j)
         {
-            double bw = (pattern[i] == '1' ? 3 : 1) * unit;
-            if (i % 10 % 2 == 0 && !(i % 10 == 9)) g.DrawRectangle(XBrushes.Black, x, y, bw, h);
-            x += bw;
+            for (j = i + 1; j < m.Width && m[j, 0] == m[i, 0]; j++) { }
+            if (m[i, 0]) g.DrawRectangle(XBrushes.Black, x + i * u, y, (j - i) * u, h);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for the TELREBEX client's backend (DESIGN.md §5): POST /data runs the client's SQL on PostgreSQL 15 + orafce, Rest.cs holds the REST paths.
+// Stands in for the TELREBEX client's backend (a server on an Oracle schema, not available here): POST /data runs the client's SQL on PostgreSQL 15 + orafce, Rest.cs holds the REST paths.
 // Settings: --urls (default http://127.0.0.1:8099) and ConnectionStrings:Freight (appsettings.json, or --ConnectionStrings:Freight="...").
 using System.Globalization;
 using System.Net;
@@ -91,7 +91,7 @@ public static class Data
         return ToPositional(sql);
     }
 
-    /// <summary>Turns each ? outside literals, quoted names and comments into $1, $2, ...</summary>
+    /// <summary>Turns each ? outside literals, quoted names and comments into $1, $2, ..., and each empty literal '' into NULL (as Oracle reads it).</summary>
     public static string ToPositional(string sql)
     {
         var sb = new StringBuilder(sql.Length + 16);
@@ -104,6 +104,7 @@ public static class Data
                 int j = i + 1;
                 while (j < sql.Length) { if (sql[j] == c) { if (j + 1 < sql.Length && sql[j + 1] == c) { j += 2; continue; } break; } j++; }
                 int end = Math.Min(j, sql.Length - 1);
+                if (c == '\'' && end == i + 1) { sb.Append("NULL"); i = end; continue; }
                 sb.Append(sql, i, end - i + 1); i = end; continue;
             }
             if (c == '-' && i + 1 < sql.Length && sql[i + 1] == '-')

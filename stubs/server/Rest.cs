@@ -1,4 +1,4 @@
-// Stands in for the TELREBEX client's backend (DESIGN.md §5): the REST paths the client posts to, each doing its real insert/update/delete.
+// Stands in for the TELREBEX client's backend (a server on an Oracle schema, not available here): the REST paths the client posts to, each doing its real insert/update/delete.
 // Every reply is Result<T> {status, data, message}; each request runs in one transaction, rolled back on any error.
 // /tracking/waybillNum: fetching a carrier's tracking feed is work no served package does; here it does the plain database part only
 // (finds the orders by waybill or transfer number and logs a 'Pending' request in t_tracking_log, which stays unanswered).
@@ -93,13 +93,12 @@ public static class Rest
                 Md5(neu), r.User, id, old ?? "");
             return n == 0 ? throw new BadRequest($"no user {id} with that password") : n;
         });
-        // own password: {id, oldPasswd (MD5 hex), newPasswd (plain)} from the page, or {id, oldPassword, newPassword} (plain) from its view-model
+        // own password: {id, oldPasswd (MD5 hex), newPasswd (plain)} from the page
         P(app, "/user/updateOwnPasswd", async r =>
         {
             var o = Db.Obj(r.Body);
             long id = Db.NeedId(o);
-            string old = Db.Str(Db.Get(o, "oldPasswd")) ?? (Db.Str(Db.Get(o, "oldPassword")) is string p ? Md5(p) : null);
-            string neu = Db.Str(Db.Get(o, "newPasswd")) ?? Db.Str(Db.Get(o, "newPassword"));
+            string old = Db.Str(Db.Get(o, "oldPasswd")), neu = Db.Str(Db.Get(o, "newPasswd"));
             if (string.IsNullOrEmpty(old) || string.IsNullOrEmpty(neu)) throw new BadRequest("bad body: old and new password expected");
             int n = await Db.Exec(r.Db, "update t_user set password = $1, modify_user = $2, modify_date = now() where id = $3 and account = $2 and lower(password) = lower($4)",
                 Md5(neu), r.User, id, old);

@@ -1,4 +1,4 @@
--- Stands in for the TELREBEX client's backend: the PostgreSQL 15 + orafce schema behind stubs/server (DESIGN.md §5).
+-- Stands in for the TELREBEX client's backend: the PostgreSQL 15 + orafce schema behind stubs/server, with every table and column the client's SQL reads and its REST calls write, and a seed.
 -- Loaded fresh into database "freight" by start.sh.  Audit columns everywhere: create_user/create_date/modify_user/modify_date.
 SET client_min_messages = warning;
 CREATE EXTENSION IF NOT EXISTS orafce;
@@ -117,7 +117,7 @@ INSERT INTO t_role (name, description, permission, status, create_user) VALUES (
  1, 'admin');
 INSERT INTO t_user (account, password, name, role_id, status, create_user)
   VALUES ('admin', 'e10adc3949ba59abbe56e057f20f883e', '管理员', (SELECT id FROM t_role ORDER BY id LIMIT 1), 1, 'admin');
--- t_config keys: the texts of Lang.Config.Key.1..4 (CONFIG_KEYS.txt), and currency.local (ExchangeRateSettingPageViewModel).
+-- t_config keys: the texts of Lang.Config.Key.1..4 in src/Resources/Locales/zh-CN.xaml, and currency.local (ExchangeRateSettingPageViewModel).
 INSERT INTO t_config (key, value, create_user) VALUES
  ('订单费用类型', '运费,燃油附加费,报关费,清关费,派送费,包装费,查验费,偏远费,其他费用,保险费', 'admin'),
  ('订单成本类型', '头程成本,清关成本,派送成本,其他成本', 'admin'),

@@ -1,5 +1,5 @@
 #!/bin/sh
-# Stands in for the TELREBEX client's backend (DESIGN.md §5): installs PostgreSQL 15 + orafce if missing, starts the cluster,
+# Stands in for the TELREBEX client's backend (a server on an Oracle schema, not available here): installs PostgreSQL 15 + orafce if missing, starts the cluster,
 # recreates database "freight" from schema.sql, builds the server and starts it in the background, then waits until it answers.
 # Run as root on Debian.  Settings: URL (default http://127.0.0.1:8099), KEEP_DB=1 keeps the existing database.
 set -eu
