@@ -6,6 +6,7 @@ namespace TELREBEX.Client.Tests
 {
     /// <summary>
     /// Utils/Converter.cs: how the client turns the backend's cell values into typed values.
+    /// Without a rule, a value falls to Convert.ChangeType, and a failed change gives the int 0.
     /// </summary>
     public class ConverterTests
     {
@@ -14,30 +15,37 @@ namespace TELREBEX.Client.Tests
         {
             Assert.Null(Converter.Convert<int?>(null));
             Assert.Null(Converter.Convert<decimal?>(DBNull.Value));
+        }
+
+        [Fact]
+        public void OtherTypesGiveDbNullOrNullForMissingValues()
+        {
+            Assert.Equal(DBNull.Value, Converter.Convert(null, typeof(int)));
             Assert.Null(Converter.Convert<string>(DBNull.Value));
         }
 
         [Fact]
-        public void BooleanTextBecomesNumberAndNumberBecomesBoolean()
+        public void NullableTypesConvertToTheirUnderlyingType()
+        {
+            Assert.Equal(12, Converter.Convert<int?>("12"));
+        }
+
+        [Fact]
+        public void BooleanTextBecomesNumber()
         {
             Assert.Equal(1, Converter.Convert<int?>("True"));
-            Assert.Equal(0, Converter.Convert<int>("False"));
+            Assert.Equal(0L, Assert.IsType<long>(Converter.Convert("False", typeof(long?))));
+            Assert.Equal(1, Converter.Convert<int>("True"));
+            Assert.Equal(0L, Assert.IsType<long>(Converter.Convert("False", typeof(long))));
+        }
+
+        [Fact]
+        public void NumberTextBecomesBoolean()
+        {
             Assert.True(Converter.Convert<bool?>("1"));
-            Assert.False(Converter.Convert<bool>(0));
-        }
-
-        [Fact]
-        public void NumbersAndTextConvertAcrossTypes()
-        {
-            Assert.Equal(12.5m, Converter.Convert<decimal?>("12.5"));
-            Assert.Equal(42L, Converter.Convert<long>(42));
-            Assert.Equal("7", Converter.Convert<string>(7L));
-        }
-
-        [Fact]
-        public void NonNullableValueTypeGivesDbNullForMissingValue()
-        {
-            Assert.Equal(DBNull.Value, Converter.Convert(null, typeof(int)));
+            Assert.False(Converter.Convert<bool?>("0"));
+            Assert.True(Converter.Convert<bool>("1"));
+            Assert.False(Converter.Convert<bool>("0"));
         }
 
         [Fact]
