@@ -8,7 +8,7 @@ namespace TELREBEX.Client.Utils
         public static T Convert<T>(Object value)
         {
             Type type = typeof(T);
-            return (T)(dynamic)Convert(value, type);
+            return value == null || value == System.Convert.DBNull ? default(T) : (T)(dynamic)Convert(value, type);
         }
 
         public static Object Convert(Object value, Type type)
@@ -84,7 +84,7 @@ namespace TELREBEX.Client.Utils
             }
             catch (Exception)
             {
-                return 0;
+                throw;
             }
         }
 

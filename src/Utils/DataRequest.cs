@@ -249,7 +249,7 @@ namespace TELREBEX.Client.Utils
             try
             {
                 DataTable dt = Query(sql, args, strict);
-                if (dt.Rows.Count > 0)
+                if (dt?.Rows.Count > 0)
                 {
                     DataRow row = dt.Rows[0];
                     Dictionary<String, Object> dic = new Dictionary<string, object>();
@@ -263,7 +263,7 @@ namespace TELREBEX.Client.Utils
                 }
                 else
                 {
-                    if (dt.Rows.Count == 0 && forceKey)
+                    if (dt?.Rows.Count == 0 && forceKey)
                     {
                         Dictionary<String, Object> dic = new Dictionary<string, object>();
 
@@ -311,12 +311,12 @@ namespace TELREBEX.Client.Utils
         {
             DataTable dt = Query(sql, args);
 
-            if (dt.Rows.Count > 0)
+            if (dt?.Rows.Count > 0)
             {
                 DataRow row = dt.Rows[0];
                 DataColumnCollection columns = dt.Columns;
                 Type type = typeof(T);
-                if (type.Equals(typeof(string)) || type.Equals(typeof(int)) || type.Equals(typeof(int?)) || type.Equals(typeof(short)) || type.Equals(typeof(short?)) || type.Equals(typeof(long)) || type.Equals(typeof(long?)) || type.Equals(typeof(decimal)) || type.Equals(typeof(decimal?)) || type.Equals(typeof(bool?)))
+                if (type.Equals(typeof(string)) || type.Equals(typeof(int)) || type.Equals(typeof(int?)) || type.Equals(typeof(short)) || type.Equals(typeof(short?)) || type.Equals(typeof(long)) || type.Equals(typeof(long?)) || type.Equals(typeof(decimal)) || type.Equals(typeof(decimal?)) || type.Equals(typeof(bool?)) || type.IsValueType)
                 {
                     return (dynamic)Converter.Convert(row[0], type);
                 }
@@ -330,7 +330,7 @@ namespace TELREBEX.Client.Utils
                         System.Reflection.PropertyInfo info = type.GetProperty(camelPropertyName);
                         if (info != null)
                         {
-                            Object convertVal = Convert.ChangeType(row[propertyName], info.PropertyType);
+                            Object convertVal = Converter.Convert(row[propertyName], info.PropertyType);
                             info.SetValue(t, convertVal);
 
                         }
@@ -411,7 +411,7 @@ namespace TELREBEX.Client.Utils
                     object[] row = rows[i];
 
                     Type type = typeof(T);
-                    if (type.Equals(typeof(string)) || type.Equals(typeof(int)) || type.Equals(typeof(int?)) || type.Equals(typeof(short)) || type.Equals(typeof(short?)) || type.Equals(typeof(long)) || type.Equals(typeof(long?)) || type.Equals(typeof(decimal)) || type.Equals(typeof(decimal?)) || type.Equals(typeof(bool?)))
+                    if (type.Equals(typeof(string)) || type.Equals(typeof(int)) || type.Equals(typeof(int?)) || type.Equals(typeof(short)) || type.Equals(typeof(short?)) || type.Equals(typeof(long)) || type.Equals(typeof(long?)) || type.Equals(typeof(decimal)) || type.Equals(typeof(decimal?)) || type.Equals(typeof(bool?)) || type.IsValueType)
                     {
                         list.Add(Converter.Convert<T>(row[0]));
                         continue;
@@ -426,7 +426,7 @@ namespace TELREBEX.Client.Utils
                             System.Reflection.PropertyInfo info = type.GetProperty(camelPropertyName);
                             if (info != null)
                             {
-                                Object convertVal = Convert.ChangeType(row[column.Idx - 1], info.PropertyType);
+                                Object convertVal = Converter.Convert(row[column.Idx - 1], info.PropertyType);
                                 info.SetValue(newRow, convertVal);
                             }
                         }
@@ -488,24 +488,24 @@ namespace TELREBEX.Client.Utils
             //设置请求超时时间
             request.Timeout = timeout;
 
-            if (!string.IsNullOrEmpty(json))
-            {
-                byte[] buffer = Encoding.UTF8.GetBytes(json);
-
-                // 设置请求内容的长度
-                request.ContentLength = buffer.Length;
-
-
-                // 将请求内容交给请求流，发送给远程的WEB服务器
-                using (Stream requestStream = request.GetRequestStream())
-                {
-                    requestStream.Write(buffer, 0, buffer.Length);
-                    requestStream.Close();
-                }
-
-            }
             try
             {
+                if (!string.IsNullOrEmpty(json))
+                {
+                    byte[] buffer = Encoding.UTF8.GetBytes(json);
+
+                    // 设置请求内容的长度
+                    request.ContentLength = buffer.Length;
+
+
+                    // 将请求内容交给请求流，发送给远程的WEB服务器
+                    using (Stream requestStream = request.GetRequestStream())
+                    {
+                        requestStream.Write(buffer, 0, buffer.Length);
+                        requestStream.Close();
+                    }
+
+                }
 
 
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
@@ -536,7 +536,7 @@ namespace TELREBEX.Client.Utils
             string result = Post(url, json, timeout, alert);
             if (result == null)
             {
-                result = "";
+                result = "{}";
             }
             var res = JsonConvert.DeserializeObject<Result<T>>(result);
             return res;
@@ -552,7 +552,7 @@ namespace TELREBEX.Client.Utils
                 {
                     if (i > 0)
                         builder.Append("&");
-                    builder.AppendFormat("{0}={1}", item.Key, item.Value);
+                    builder.AppendFormat("{0}={1}", HttpUtility.UrlEncode(item.Key), HttpUtility.UrlEncode(item.Value));
                     i++;
                 }
 

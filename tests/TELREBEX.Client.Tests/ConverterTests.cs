@@ -6,7 +6,7 @@ namespace TELREBEX.Client.Tests
 {
     /// <summary>
     /// Utils/Converter.cs: how the client turns the backend's cell values into typed values.
-    /// Without a rule, a value falls to Convert.ChangeType, and a failed change gives the int 0.
+    /// Without a rule, a value falls to Convert.ChangeType, and a failed change throws.
     /// </summary>
     public class ConverterTests
     {
@@ -22,6 +22,7 @@ namespace TELREBEX.Client.Tests
         {
             Assert.Equal(DBNull.Value, Converter.Convert(null, typeof(int)));
             Assert.Null(Converter.Convert<string>(DBNull.Value));
+            Assert.Equal(0, Converter.Convert<int>(DBNull.Value));
         }
 
         [Fact]
@@ -49,9 +50,9 @@ namespace TELREBEX.Client.Tests
         }
 
         [Fact]
-        public void UnconvertibleValueGivesZero()
+        public void UnconvertibleValueThrows()
         {
-            Assert.Equal(0, Converter.Convert("abc", typeof(int?)));
+            Assert.Throws<FormatException>(() => Converter.Convert("abc", typeof(int?)));
         }
     }
 }
