@@ -82,7 +82,7 @@ public static class Rest
         P(app, "/amazonWarehouse/add", async r => await EachRow(r, "t_amazon_warehouse", true));
         P(app, "/amazonWarehouse/update", async r => await EachRow(r, "t_amazon_warehouse", false));
 
-        // admin reset: {ID, PASSWORD (the stored MD5 hex), NEW_PASSWORD (plain)}
+        // admin reset: {ID, PASSWORD (MD5 hex of the old password the dialog asks for), NEW_PASSWORD (plain)}
         P(app, "/user/updatePasswd", async r =>
         {
             var o = Db.Obj(r.Body);

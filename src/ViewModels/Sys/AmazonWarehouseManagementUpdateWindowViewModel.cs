@@ -496,7 +496,7 @@ namespace TELREBEX.Client.ViewModels.Sys
                 var dic = loginSetting.Permission;
                 // A new record has nothing to load, so the method returns once the add button is
                 // decided.
-                if (!this.Id.HasValue)
+                if (!this.Id.HasValue || this.Id == 0)
                 {
                     if (dic != null && dic.Count > 0)
                     {

@@ -298,9 +298,9 @@ namespace TELREBEX.Client.ViewModels.Sys
         {
             try
             {
-                var deleteList = DataTable.AsEnumerable()
+                var deleteList = DataTable?.AsEnumerable()
                 .Where(i => bool.Parse(i["IsSelected"].ToString()))
-                .Select(i => i["ID"].ToString()).ToList();
+                .Select(i => i["ID"].ToString()).ToList() ?? new List<string>();
                 if (deleteList.Count > 0)
                 {
                     var r = MessageBox.Show(Language.Get("Lang.ConfirmDeleteSelected", "Lang.Country"), Language.Get("Lang.Title.Hint"), MessageBoxButton.OKCancel, MessageBoxImage.Question);

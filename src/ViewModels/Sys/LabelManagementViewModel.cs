@@ -121,10 +121,10 @@ namespace TELREBEX.Client.ViewModels.Sys
         {
             try
             {
-                // The list query never fetches the stored file: template_file is blanked and its
-                // length fixed at '0', so rows carry no file bytes and Template shows "--" for
-                // every row until a download reads the file separately by id.
-                string sql = $@"select t.id,t.name,t.type,'' as template_file,'0' 
+                // The list query never fetches the stored file: template_file is blanked and only
+                // its length is read, so rows carry no file bytes and a download reads the file
+                // separately by id.
+                string sql = $@"select t.id,t.name,t.type,'' as template_file,length(t.template_file) 
                                 as template_file_length,t.template_config from t_label t";
 
                 this.Data = DataRequest.Query(sql);
@@ -273,13 +273,14 @@ namespace TELREBEX.Client.ViewModels.Sys
         /// </summary>
         public void SelectionChange()
         {
+            this.LocalTemplateFile = null;
             if (this.Row != null)
             {
                 this.Id = this.Row["ID"].Convert<int?>();
                 this.Name = this.Row["NAME"].Convert<string>();
                 this.Type = this.Row["TYPE"].Convert<string>(); ;
-                // After Query this column is always '0', so Template shows "--" and Download does
-                // nothing until the length is filled from elsewhere.
+                // A row without a stored file has no length, so Template shows "--" and Download
+                // does nothing.
                 this.TemplateFileLength = this.Row["TEMPLATE_FILE_LENGTH"].Convert<int?>();
                 this.TemplateConfig = this.Row["TEMPLATE_CONFIG"].Convert<string>();               
                 if (TemplateFileLength == null || TemplateFileLength == 0)

@@ -143,7 +143,7 @@ namespace TELREBEX.Client.ViewModels.Sys
             else
             {
                 var term = str.ToUpper().Replace("'", "''");
-                whereSql = string.Format(@"WHERE O.NAME LIKE '%{0}%' OR O.ALIAS LIKE '%{1}%' OR  O.PHONE LIKE '%{2}%'  OR  O.CONTACT LIKE '%{3}%'  OR  O.CREATE_USER LIKE '%{4}%' ", term, term, term, term, term);
+                whereSql = string.Format(@"WHERE UPPER(O.NAME) LIKE '%{0}%' OR UPPER(O.ALIAS) LIKE '%{1}%' OR  UPPER(O.PHONE) LIKE '%{2}%'  OR  UPPER(O.CONTACT) LIKE '%{3}%'  OR  UPPER(O.CREATE_USER) LIKE '%{4}%' ", term, term, term, term, term);
             }
             try
             {
@@ -294,7 +294,7 @@ namespace TELREBEX.Client.ViewModels.Sys
         {
             try
             {
-                var deleteIds = DataTable.AsEnumerable().Where(i => bool.Parse(i["IsSelected"].ToString())).Select(i => i["ID"].ToString()).ToList();
+                var deleteIds = DataTable?.AsEnumerable().Where(i => bool.Parse(i["IsSelected"].ToString())).Select(i => i["ID"].ToString()).ToList() ?? new List<string>();
                 if (deleteIds.Count > 0)
                 {
 

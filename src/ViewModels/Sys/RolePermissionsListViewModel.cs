@@ -22,6 +22,7 @@ namespace TELREBEX.Client.ViewModels.Sys
         private string _isHiddenSettingCommand;
 
         private bool _isLoading = false;
+        private int _queryVersion;
         public DelegateCommand AddCommand { get; private set; }
         public DelegateCommand DeleteCommand { get; private set; }
         public DelegateCommand UpdateCommand { get; private set; }
@@ -150,7 +151,7 @@ namespace TELREBEX.Client.ViewModels.Sys
             } else
             {
                 var keyword = str.ToUpper().Replace("'", "''");
-                where = string.Format("WHERE T.NAME LIKE '%{0}%' OR T.DESCRIPTION LIKE '%{1}%' OR  T.CREATE_USER LIKE '%{2}%' ", keyword, keyword, keyword);
+                where = string.Format("WHERE UPPER(T.NAME) LIKE '%{0}%' OR UPPER(T.DESCRIPTION) LIKE '%{1}%' OR  UPPER(T.CREATE_USER) LIKE '%{2}%' ", keyword, keyword, keyword);
             }
             
             try
@@ -170,6 +171,7 @@ namespace TELREBEX.Client.ViewModels.Sys
 
                 if (!string.IsNullOrEmpty(sql))
                 {
+                    int version = ++_queryVersion;
                     var backgroundWorker = new BackgroundWorker();
                     backgroundWorker.DoWork += (sender, e) =>
                     {
@@ -189,6 +191,10 @@ namespace TELREBEX.Client.ViewModels.Sys
                     };
                     backgroundWorker.RunWorkerCompleted += (sender, e) =>
                     {
+                        if (version != _queryVersion)
+                        {
+                            return;
+                        }
                         DataTable = (DataTable)e.Result;
                         IsLoading = false;
                     };
@@ -217,6 +223,7 @@ namespace TELREBEX.Client.ViewModels.Sys
                                 FROM
 	                                T_ROLE T ORDER BY T.ID  DESC
                             ";
+                int version = ++_queryVersion;
                 var backgroundWorker = new BackgroundWorker();
                 backgroundWorker.DoWork += (sender, e) =>
                 {
@@ -236,6 +243,10 @@ namespace TELREBEX.Client.ViewModels.Sys
                 };
                 backgroundWorker.RunWorkerCompleted += (sender, e) =>
                 {
+                    if (version != _queryVersion)
+                    {
+                        return;
+                    }
                     DataTable = (DataTable)e.Result;
                     IsLoading = false;
                 };
@@ -291,7 +302,7 @@ namespace TELREBEX.Client.ViewModels.Sys
         public void SettingPerm()
         {
             Dictionary<string, string> myDictionary = new Dictionary<string, string>();
-            for (int i = 0; i < DataTable.Rows.Count; i++)
+            for (int i = 0; DataTable != null && i < DataTable.Rows.Count; i++)
             {
                 if (bool.Parse(DataTable.Rows[i]["IsSelected"].ToString()))
                 {
@@ -329,7 +340,7 @@ namespace TELREBEX.Client.ViewModels.Sys
 
             try
             {
-                var msgList = (from i in DataTable.AsEnumerable()
+                var msgList = DataTable == null ? new List<string>() : (from i in DataTable.AsEnumerable()
                                where bool.Parse(i["IsSelected"].ToString())
                                select i["ID"].ToString())
                     .ToList();

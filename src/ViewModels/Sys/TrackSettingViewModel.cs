@@ -238,7 +238,7 @@ namespace TELREBEX.Client.ViewModels.Sys
         {
             try
             {
-                List<string> delids = DataTable.AsEnumerable().Where(i => bool.Parse(i["IsSelected"].ToString())).Select(i => i["ID"].ToString()).ToList();
+                List<string> delids = DataTable?.AsEnumerable().Where(i => bool.Parse(i["IsSelected"].ToString())).Select(i => i["ID"].ToString()).ToList() ?? new List<string>();
                 if (delids.Count > 0)
                 {
                     var mr = MessageBox.Show(Language.Get("Lang.Tips.ConfirmDelete"), Language.Get("Lang.Title.Alert")
@@ -335,7 +335,7 @@ namespace TELREBEX.Client.ViewModels.Sys
             else
             {
                 string keyword = str.ToUpper().Replace("'", "''");
-                whereSql = String.Format("where t.name like '%{0}%' or t.code like '%{1}%'", keyword, keyword);
+                whereSql = String.Format("where upper(t.name) like '%{0}%' or upper(t.code) like '%{1}%'", keyword, keyword);
             }
             try
             {

@@ -131,19 +131,19 @@ namespace TELREBEX.Client.ViewModels.Sys
 
                 if (string.IsNullOrEmpty(NewPassword))
                 {
-                    OldPasswordErrorMsg = Language.Get("Lang.UpdateUserpassword.Msg2");
+                    NewPasswordErrorMsg = Language.Get("Lang.UpdateUserpassword.Msg2");
                     return;
                 }
 
                 if (string.IsNullOrEmpty(ReNewPassword))
                 {
-                    OldPasswordErrorMsg = Language.Get("Lang.UpdateUserpassword.Msg3");
+                    ReNewPasswordErrorMsg = Language.Get("Lang.UpdateUserpassword.Msg3");
                     return;
                 }
 
                 if (!ReNewPassword.Equals(NewPassword))
                 {
-                    OldPasswordErrorMsg = Language.Get("Lang.UpdateUserpassword.Msg4");
+                    ReNewPasswordErrorMsg = Language.Get("Lang.UpdateUserpassword.Msg4");
                     return;
                 }
 

@@ -145,13 +145,12 @@ namespace TELREBEX.Client.ViewModels.Sys
                         IsHiddenSaveCommand = VisibilityModel.VISIBLE;
                     }
                 }
-                string myselect = $@" select s.id, s.password, s.name,s.account from t_user s where s.id=?";
+                string myselect = $@" select s.id, s.name,s.account from t_user s where s.id=?";
                 this.Data = DataRequest.QueryDictionary(myselect, new object[] { Id }, true);
                 if (Data != null)
                 {
                     ClientId = this.Data["ID"].ToString().Convert<int>();
                     Account = this.Data["ACCOUNT"] == null ? "" : this.Data["ACCOUNT"].ToString();
-                    OldPass = this.Data["PASSWORD"] == null ? "" : this.Data["PASSWORD"].ToString();
                     Name = this.Data["NAME"] == null ? "" : this.Data["NAME"].ToString();
                 }
             }
@@ -167,12 +166,12 @@ namespace TELREBEX.Client.ViewModels.Sys
             {
                 try
                 {
-                    if (string.IsNullOrEmpty(PassWord))
+                    if (string.IsNullOrEmpty(OldPass) || string.IsNullOrEmpty(PassWord))
                     {
                         MessageBox.Show(Language.Get("Lang.InputPassWord"));
                         return;
                     }
-                    var data = new { ID = ClientId, PASSWORD = OldPass, NEW_PASSWORD = PassWord };
+                    var data = new { ID = ClientId, PASSWORD = Views.Sys.UpdateUserpassword.MD5Encrypt32(OldPass), NEW_PASSWORD = PassWord };
                     string PD = JsonConvert.SerializeObject(data);
                     var pdResult = DataRequest.Post<int?>("/user/updatePasswd", PD, 60000, true);
                     if (pdResult.Status == "success")

@@ -444,7 +444,7 @@ namespace TELREBEX.Client.ViewModels.Sys
                 //登录用户权限
                 Dictionary<string, bool> permission = loginSettings.Permission;
 
-                if (Id == null)
+                if (Id == null || Id == 0)
                 {
                     if (permission != null && permission.Count > 0)
                     {

@@ -34,9 +34,16 @@ namespace TELREBEX.Client.Views.Sys
                 var proceses = System.Diagnostics.Process.GetProcesses();
                 foreach (var pro in proceses)
                 {
-                    if (pro.ProcessName.Contains("TELREBEX.Client"))
+                    try
                     {
-                        pro.Kill();
+                        if (pro.ProcessName.Contains("TELREBEX.Client"))
+                        {
+                            pro.Kill();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }

@@ -180,10 +180,10 @@ namespace TELREBEX.Client.ViewModels.Sys.SystemSetting
                         dt.Rows.Add(row);
                     }
                 }
-                // Entries are added only when the counts differ: one unticked row with no tracking
-                // step for each action that has no stored entry. Example: 3 stored entries and 5
-                // actions add the 2 missing ones.
-                if (dt.Rows.Count != Actions.Count)
+                // Entries are added only when some action has no stored entry: one unticked row
+                // with no tracking step for each such action. Example: entries for 3 of 5 actions
+                // add the 2 missing ones.
+                if (Actions.Any(a => dt.Select("ACTION = '" + a.Value + "'").Length == 0))
                 {
                     foreach (StringEntry action in Actions)
                     {

@@ -89,11 +89,14 @@ namespace TELREBEX.Client.ViewModels.Sys.SystemSetting
                 System.Management.SelectQuery selectQuery = new System.Management.SelectQuery();
                 // Queries the local WMI default namespace and adds the Name of each Win32_Printer.
                 selectQuery.QueryString = "SELECT Name FROM Win32_Printer";
-                System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher(objScope, selectQuery);
-                System.Management.ManagementObjectCollection printers = searcher.Get();
-                foreach (System.Management.ManagementObject printer in printers)
+                using (System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher(objScope, selectQuery))
+                using (System.Management.ManagementObjectCollection printers = searcher.Get())
                 {
-                    PrinterNameList.Add(printer["Name"].ToString());
+                    foreach (System.Management.ManagementObject printer in printers)
+                    {
+                        PrinterNameList.Add(printer["Name"].ToString());
+                        printer.Dispose();
+                    }
                 }
             }
             catch (Exception ex)
