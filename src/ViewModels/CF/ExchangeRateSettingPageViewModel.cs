@@ -77,6 +77,7 @@ namespace TELREBEX.Client.ViewModels.CF
         /// </summary>
         public ExchangeRateSettingPageViewModel() {
             Query();
+            QueryCommand = new DelegateCommand(Query);
             SaveCommand = new DelegateCommand(Save);
         }
 

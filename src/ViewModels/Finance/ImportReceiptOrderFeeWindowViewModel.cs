@@ -266,46 +266,55 @@ namespace TELREBEX.Client.ViewModels.Finance
                         if (staticCost != null && staticCost < 0)
                         {
                             MessageBox.Show(Language.Get("Lang.Validate.InvalidFormat", Language.Get("Lang.BaseFee")));
+                            InitDataTable();
                             return;
                         }
                         if (customsFees != null && customsFees < 0)
                         {
                             MessageBox.Show(Language.Get("Lang.Validate.InvalidFormat", Language.Get("Lang.CustomsFees")));
+                            InitDataTable();
                             return;
                         }
                         if (deliveryCost != null && deliveryCost < 0)
                         {
                             MessageBox.Show(Language.Get("Lang.Validate.InvalidFormat", Language.Get("Lang.DeliveryFee")));
+                            InitDataTable();
                             return;
                         }
                         if (deliveryCharges != null && deliveryCharges < 0)
                         {
                             MessageBox.Show(Language.Get("Lang.Validate.InvalidFormat", Language.Get("Lang.DeliveryCharges")));
+                            InitDataTable();
                             return;
                         }
                         if (packagingCost != null && packagingCost < 0)
                         {
                             MessageBox.Show(Language.Get("Lang.Validate.InvalidFormat", Language.Get("Lang.PackagingFee")));
+                            InitDataTable();
                             return;
                         }
                         if (inspectionFee != null && inspectionFee < 0)
                         {
                             MessageBox.Show(Language.Get("Lang.Validate.InvalidFormat", Language.Get("Lang.InspectionFee")));
+                            InitDataTable();
                             return;
                         }
                         if (remotePlace != null && remotePlace < 0)
                         {
                             MessageBox.Show(Language.Get("Lang.Validate.InvalidFormat",Language.Get("Lang.RemoteCost")));
+                            InitDataTable();
                             return;
                         }
                         if (otherFees != null && otherFees < 0)
                         {
                             MessageBox.Show(Language.Get("Lang.Validate.InvalidFormat", Language.Get("Lang.OtherFee")));
+                            InitDataTable();
                             return;
                         }
                         if (costOfInsurance != null && costOfInsurance < 0)
                         {
                             MessageBox.Show(Language.Get("Lang.Validate.InvalidFormat", Language.Get("Lang.Insurance")));
+                            InitDataTable();
                             return;
                         }
 
@@ -358,6 +367,7 @@ namespace TELREBEX.Client.ViewModels.Finance
                 catch (Exception ex)
                 {
                     MessageBox.Show(Language.Get("Lang.ExcelError") + ex.Message);
+                    InitDataTable();
                 }
             }
         }

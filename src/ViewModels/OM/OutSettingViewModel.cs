@@ -213,7 +213,7 @@ namespace TELREBEX.Client.ViewModels.OM
                 // keeps its previous table.
                 var orderInput = SerializeUtils.Get<OrderInputPreSettingModel>();
                 this.IsChecked = orderInput.IsReadOutVoice;
-                this.Data = orderInput.BagRuleData?.Copy();
+                this.Data = orderInput.BagRuleData?.Copy() ?? new OrderInputPreSettingModel().BagRuleData;
             }
             catch (Exception ex)
             {

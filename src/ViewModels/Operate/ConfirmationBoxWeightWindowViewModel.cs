@@ -139,10 +139,20 @@ namespace TELREBEX.Client.ViewModels.Operate
                     };
 
                     var parameters = JsonConvert.SerializeObject(data);
-                    // The tracking result is not checked, so the save is reported as successful
-                    // even if this call fails. An exception thrown here is caught below and shown
-                    // as a save failure, even though the weight confirmation already succeeded.
-                    var result1 = DataRequest.Post<int?>("/tracking/add", parameters, 60000, true);
+                    // The weight confirmation has already succeeded, so a failed tracking call is
+                    // shown on its own and the dialog still closes as saved.
+                    try
+                    {
+                        var result1 = DataRequest.Post<int?>("/tracking/add", parameters, 60000, true);
+                        if (result1 != null && result1.Status != "success")
+                        {
+                            MessageBox.Show(Language.Get("Lang.AutoAddTrackFailed") + result1.Message);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(Language.Get("Lang.AutoAddTrackFailed") + ex.Message);
+                    }
 
 
                     Toast.Show(Language.Get("Lang.SaveSuccess"));

@@ -175,7 +175,7 @@ namespace TELREBEX.Client.ViewModels.Operate
 
                         // As in the weighing dialog, each early exit still counts as a successful
                         // save. Only an "INVENTORY" rule with AutoAdd true adds a tracking entry,
-                        // and its result is not checked.
+                        // and a failure of it is shown on its own.
                         var orderAutoTracks = DataCache.OrderAutoTrack;
                         if (orderAutoTracks == null)
                         {
@@ -204,7 +204,18 @@ namespace TELREBEX.Client.ViewModels.Operate
                             status = 12
                         };
                         var parameters = JsonConvert.SerializeObject(data);
-                        var result1 = DataRequest.Post<int?>("/tracking/add", parameters, 60000, true);
+                        try
+                        {
+                            var result1 = DataRequest.Post<int?>("/tracking/add", parameters, 60000, true);
+                            if (result1 != null && result1.Status != "success")
+                            {
+                                MessageBox.Show(Language.Get("Lang.AutoAddTrackFailed") + result1.Message);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(Language.Get("Lang.AutoAddTrackFailed") + ex.Message);
+                        }
 
 
                         Toast.Show(Language.Get("Lang.SaveSuccess"));
@@ -371,7 +382,7 @@ namespace TELREBEX.Client.ViewModels.Operate
                 analyticData(boxTable);
                 var id = Converter.Convert<long?>(boxTable.Rows[0]["ID"]);
                 var packingNo = Converter.Convert<string>(boxTable.Rows[0]["PACKING_NO"]);
-                SelectBoxItem = new BoxNumItem();
+                SelectBoxItem = BoxNumsList[0];
                 SelectBoxItem.BoxNum = packingNo;
                 SelectBoxItem.BoxNumId = id;
                 QuerySkuItemsByPackingId(id, packingNo);
@@ -416,7 +427,7 @@ namespace TELREBEX.Client.ViewModels.Operate
         /// <summary>
         /// Loads one box's SKUs and stores them under its packing number, replacing any earlier
         /// table so the cache holds the latest query. row_status is 2 when the declared quantity
-        /// differs from the scanned quantity, with a missing scan counted as 0. Single quotes in
+        /// differs from the scanned quantity, with a missing quantity or scan counted as 0. Single quotes in
         /// the packing number are doubled so the text stays inside the SQL literal. A null boxNum
         /// makes the dictionary call throw, and the catch below only shows the error.
         /// </summary>
@@ -431,7 +442,7 @@ namespace TELREBEX.Client.ViewModels.Operate
                                                c.name,
                                                pl.packing_no as box_num,
                                                nvl(c.quantity,0) as quantity,
-                                                 (case when c.quantity <> nvl(c.actual_quantity,0) then 2 else 1 end) as row_status,
+                                                 (case when nvl(c.quantity,0) <> nvl(c.actual_quantity,0) then 2 else 1 end) as row_status,
                                                nvl(c.actual_quantity,0)as actual_quantity
                                                from t_cargo c
                                             left join t_packing_list pl on pl.id =  c.packing_list_id

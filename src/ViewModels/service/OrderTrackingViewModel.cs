@@ -524,6 +524,9 @@ namespace TELREBEX.Client.ViewModels.service
                                                 where ti.order_id = {0}
                                              order by ti.time desc", this.Id, this.Id);
                 this.Data = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse, true);
+                // Cleared first, so an order with no events left shows no update time or day count.
+                this.Updatetime = null;
+                this.Day = null;
                 if (this.Data != null && this.Data.Rows.Count > 0)
                 {
                     // Rows are ordered by time descending, so row 0 holds the most recent event.

@@ -676,7 +676,7 @@ namespace TELREBEX.Client.ViewModels.service
                 {
                     ItemSKUData = SkuMap[newBoxNum];
                 }
-                if (!SkuMap.ContainsKey(newBoxNum) || ItemSKUData == null || ItemSKUData.Rows.Count == 0)
+                if (!SkuMap.ContainsKey(newBoxNum) || ItemSKUData == null)
                 {
                     querySkuByBoxId(newBoxId, newBoxNum);
                 }

@@ -250,7 +250,7 @@ to_char(t.transfer_date,'yyyy-mm-dd')transfer_date
                 {
                     try
                     {
-                        this.DataList?.Clear();
+                        Application.Current.Dispatcher.Invoke(new Action(() => this.DataList?.Clear()));
                         this.IsLoading = true;
                         DataTable dt = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse, true);
                         e.Result = dt;
