@@ -239,8 +239,7 @@ namespace TELREBEX.Client.Data
                         Name = name
                     };
                 }
-                List<StringEntry> list = entries.ToList();
-                return list;
+                return entries.ToList();
             }
         }
 
@@ -429,17 +428,17 @@ namespace TELREBEX.Client.Data
                 {
                     table = DataCache.LoadCurrency();
                 }
-                Currency[] currency = new Currency[table.Rows.Count];
+                Currency[] currencies = new Currency[table.Rows.Count];
 
                 for (int i = 0; i < table.Rows.Count; i++)
                 {
-                    currency[i] = new Currency()
+                    currencies[i] = new Currency()
                     {
                         Name = Converter.Convert<string>(table.Rows[i]["NAME"]),
                         ExchangeRate = Converter.Convert<decimal?>(table.Rows[i]["EXCHANGE_RATE"]),
                     };
                 }
-                List<Currency> list = currency.ToList();
+                List<Currency> list = currencies.ToList();
                 if (Optional)
                 {
                     list.Insert(0, new Currency()

@@ -95,12 +95,12 @@ namespace TELREBEX.Client.Data
             {
                 // A new provider is created on every evaluation, so values are built again rather
                 // than shared between uses.
-                EnumProvider e = new EnumProvider();
-                e.Optional = Optional;
+                EnumProvider provider = new EnumProvider();
+                provider.Optional = Optional;
                 // The property is found by the enum member name. A member with no matching
                 // property yields null, not an error.
-                PropertyInfo pi = e.GetType().GetProperty(Type.ToString());
-                if (pi != null) return pi.GetValue(e);
+                PropertyInfo pi = provider.GetType().GetProperty(Type.ToString());
+                if (pi != null) return pi.GetValue(provider);
                 else return null;
             }
             else

@@ -25,8 +25,7 @@ namespace TELREBEX.Client.Data
                 new IntEntry(){Value=0,Name=Language.Get("Lang.Enum.PaymentMethod.0")},
                 new IntEntry(){Value=1,Name=Language.Get("Lang.Enum.PaymentMethod.1") }
                 };
-                var list = ret.ToList();
-                return list;
+                return ret.ToList();
             }
         }
         /// <summary>
@@ -63,8 +62,7 @@ namespace TELREBEX.Client.Data
                 new StringEntry { Value = "excel", Name = Language.Get("Lang.Excel") },
                 new StringEntry { Value = "csv", Name = Language.Get("Lang.Csv") }
                 };
-                var list = ret.ToList();
-                return list;
+                return ret.ToList();
             }
         }
         /// <summary>
@@ -736,8 +734,7 @@ namespace TELREBEX.Client.Data
                     new IntEntry(){Value=30000,Name="30000"},
                     new IntEntry(){Value=50000,Name="50000"},
                 };
-                var list = ret.ToList();
-                return list;
+                return ret.ToList();
             }
         }
 

@@ -538,8 +538,7 @@ namespace TELREBEX.Client.Utils
             {
                 result = "{}";
             }
-            var res = JsonConvert.DeserializeObject<Result<T>>(result);
-            return res;
+            return JsonConvert.DeserializeObject<Result<T>>(result);
         }
 
         public static Result<T> Post<T>(string uri, Dictionary<string, string> dic, int timeout = 60000, bool alert = true)
@@ -588,8 +587,7 @@ namespace TELREBEX.Client.Utils
                     result = reader.ReadToEnd();
                 }
                 _logger.Debug("服务器返回：" + result);
-                var res = JsonConvert.DeserializeObject<Result<T>>(result);
-                return res;
+                return JsonConvert.DeserializeObject<Result<T>>(result);
 
             }
             catch (Exception e)
