@@ -222,8 +222,7 @@ namespace TELREBEX.Client.ViewModels.Sys
                     {
                         this.DataTable = null;
                         IsLoading = true;
-                        var data = DataRequest.Query(sql, parameters.ToArray(), DataColumnUtils.IsSelectedDefaultFalse,true);
-                        e.Result = data;
+                        e.Result = DataRequest.Query(sql, parameters.ToArray(), DataColumnUtils.IsSelectedDefaultFalse,true);
                     }
                     catch (Exception ex)
                     {
@@ -253,8 +252,7 @@ namespace TELREBEX.Client.ViewModels.Sys
             {
                 var win = new CountryManagementAddWindow();
                 (win.DataContext as CountryManagementAddWindowViewModel).Id = null;
-                var r = win.ShowDialog();
-                if (r == true)
+                if (win.ShowDialog() == true)
                 {
                     this.Query();
                 }
@@ -279,8 +277,7 @@ namespace TELREBEX.Client.ViewModels.Sys
                 var win = new CountryManagementAddWindow();
 
                 (win.DataContext as CountryManagementAddWindowViewModel).Id = id;
-                var r = win.ShowDialog();
-                if (r == true)
+                if (win.ShowDialog() == true)
                 {
                     this.Query();
                 }
@@ -303,9 +300,9 @@ namespace TELREBEX.Client.ViewModels.Sys
                 .Select(i => i["ID"].ToString()).ToList() ?? new List<string>();
                 if (deleteList.Count > 0)
                 {
-                    var r = MessageBox.Show(Language.Get("Lang.ConfirmDeleteSelected", "Lang.Country"), Language.Get("Lang.Title.Hint"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
+                    var confirm = MessageBox.Show(Language.Get("Lang.ConfirmDeleteSelected", "Lang.Country"), Language.Get("Lang.Title.Hint"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
 
-                    if (r == MessageBoxResult.OK)
+                    if (confirm == MessageBoxResult.OK)
                     {
                         List<long> idList = new List<long>();
                         foreach (string item in deleteList)

@@ -170,8 +170,7 @@ namespace TELREBEX.Client.ViewModels.Sys
                         {
                             DataTable = null;
                             IsLoading = true;
-                            DataTable _dataTable = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
-                            e.Result = _dataTable;
+                            e.Result = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
                         }
                         catch (Exception ex)
                         {
@@ -219,8 +218,7 @@ namespace TELREBEX.Client.ViewModels.Sys
                         {
                             DataTable = null;
                             IsLoading = true;
-                            DataTable _dataTable = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
-                            e.Result = _dataTable;
+                            e.Result = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
                         }
                         catch (Exception ex)
                         {
@@ -311,15 +309,15 @@ namespace TELREBEX.Client.ViewModels.Sys
                         try
                         {
                             var formDataJson = JsonConvert.SerializeObject(deleteKeyValues);
-                            var r = DataRequest.Post<int?>("/organization/delete", formDataJson, 60000, true);
-                            if (r.Status == "success")
+                            var deleteResult = DataRequest.Post<int?>("/organization/delete", formDataJson, 60000, true);
+                            if (deleteResult.Status == "success")
                             {
                                 MessageBox.Show(Language.Get("Lang.DeleteSuccess"));
                                 Query();
                             }
                             else
                             {
-                                MessageBox.Show(Language.Get("Lang.DeleteFailed") + " " + r.Message);
+                                MessageBox.Show(Language.Get("Lang.DeleteFailed") + " " + deleteResult.Message);
                             }
                         }
                         catch (Exception ex)

@@ -180,9 +180,7 @@ namespace TELREBEX.Client.ViewModels.Sys
                             DataTable = null;
                             IsLoading = true;
 
-                            DataTable result = Utils.DataRequest.Query(sql, Utils.DataColumnUtils.IsSelectedDefaultFalse);
-
-                            e.Result = result;
+                            e.Result = Utils.DataRequest.Query(sql, Utils.DataColumnUtils.IsSelectedDefaultFalse);
                         }
                         catch (Exception ex)
                         {
@@ -232,9 +230,7 @@ namespace TELREBEX.Client.ViewModels.Sys
                         DataTable = null;
                         IsLoading = true;
 
-                        DataTable result = Utils.DataRequest.Query(sql, Utils.DataColumnUtils.IsSelectedDefaultFalse);
-
-                        e.Result = result;
+                        e.Result = Utils.DataRequest.Query(sql, Utils.DataColumnUtils.IsSelectedDefaultFalse);
                     }
                     catch (Exception ex)
                     {
@@ -265,8 +261,7 @@ namespace TELREBEX.Client.ViewModels.Sys
 
                 RolePermissionsAddWindow win = new RolePermissionsAddWindow();
                 (win.DataContext as RolePermissionsAddViewModel).Id = null;
-               var r = win.ShowDialog();
-                if (r == true)
+                if (win.ShowDialog() == true)
                 {
                     Query();
                 }
@@ -288,8 +283,7 @@ namespace TELREBEX.Client.ViewModels.Sys
 
                 RolePermissionsAddWindow win = new RolePermissionsAddWindow();
                 (win.DataContext as RolePermissionsAddViewModel).Id = id;
-                var r = win.ShowDialog();
-                if (r == true)
+                if (win.ShowDialog() == true)
                 {
                     Query();
                 }
@@ -301,29 +295,28 @@ namespace TELREBEX.Client.ViewModels.Sys
 
         public void SettingPerm()
         {
-            Dictionary<string, string> myDictionary = new Dictionary<string, string>();
+            Dictionary<string, string> selectedIds = new Dictionary<string, string>();
             for (int i = 0; DataTable != null && i < DataTable.Rows.Count; i++)
             {
                 if (bool.Parse(DataTable.Rows[i]["IsSelected"].ToString()))
                 {
-                    myDictionary.Add((i + 1).ToString(), DataTable.Rows[i]["id"].ToString());
+                    selectedIds.Add((i + 1).ToString(), DataTable.Rows[i]["id"].ToString());
                 }
             }
-            if (myDictionary.Count > 1)
+            if (selectedIds.Count > 1)
             {
                 MessageBox.Show(Utils.Language.Get("Lang.PleaseSelectedOne"));
 
             }
-            else if (myDictionary.Count == 1)
+            else if (selectedIds.Count == 1)
             {
-                foreach (KeyValuePair<string, string> item in myDictionary)
+                foreach (KeyValuePair<string, string> item in selectedIds)
                 {
                     var id = Utils.Converter.Convert<long?>(item.Value);
 
                     PermissionsSettingWindow win = new PermissionsSettingWindow();
                     (win.DataContext as SettingPermissionsViewModel).Id = id;
-                    var r = win.ShowDialog();
-                    if (r == true)
+                    if (win.ShowDialog() == true)
                     {
                         Query();
                     }
@@ -340,36 +333,36 @@ namespace TELREBEX.Client.ViewModels.Sys
 
             try
             {
-                var msgList = DataTable == null ? new List<string>() : (from i in DataTable.AsEnumerable()
+                var deleteIds = DataTable == null ? new List<string>() : (from i in DataTable.AsEnumerable()
                                where bool.Parse(i["IsSelected"].ToString())
                                select i["ID"].ToString())
                     .ToList();
-                if (msgList.Count > 0)
+                if (deleteIds.Count > 0)
                 {
                     var result = MessageBox.Show(Utils.Language.Get("Lang.ConfirmDeleteSelected", "Lang.Role"), Utils.Language.Get("Lang.Title.Hint"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
                     if (result == MessageBoxResult.OK)
                     {
 
-                        var deles = new List<object>();
-                        foreach (var item in msgList)
+                        var deleteKeyValues = new List<object>();
+                        foreach (var item in deleteIds)
                         {
-                            var dl = new Dictionary<string, long>();
-                            dl.Add("id", long.Parse(item.ToString()));
-                            deles.Add(dl);
+                            var dic = new Dictionary<string, long>();
+                            dic.Add("id", long.Parse(item.ToString()));
+                            deleteKeyValues.Add(dic);
                         }
 
                         try
                         {
-                            string json = JsonConvert.SerializeObject(deles);
-                            var r = Utils.DataRequest.Post<int?>("/role/delete", json);
-                            if (r.Status == "success")
+                            string json = JsonConvert.SerializeObject(deleteKeyValues);
+                            var deleteResult = Utils.DataRequest.Post<int?>("/role/delete", json);
+                            if (deleteResult.Status == "success")
                             {
                                 MessageBox.Show(Utils.Language.Get("Lang.DeleteSuccess"));
                                 Query();
                             }
                             else
                             {
-                                MessageBox.Show(Utils.Language.Get("Lang.DeleteFailed") + " " + r.Message);
+                                MessageBox.Show(Utils.Language.Get("Lang.DeleteFailed") + " " + deleteResult.Message);
                             }
                         }
                         catch (Exception ex)

@@ -60,15 +60,14 @@ namespace TELREBEX.Client.ViewModels.Sys
                                 from
 	                                t_role t where t.id=" + Id;
 
-            var data = Utils.DataRequest.QueryDictionary(sql);
-            AnalysisData(data);
+            AnalysisData(Utils.DataRequest.QueryDictionary(sql));
         }
 
         void AnalysisData(Dictionary<string, object> data)
         {
-            var p = Utils.Converter.Convert<string>(data["PERMISSION"] == null ? "" : data["PERMISSION"].ToString());
+            var permission = Utils.Converter.Convert<string>(data["PERMISSION"] == null ? "" : data["PERMISSION"].ToString());
             
-            Data = PermissionListUtil.GetAllpermissionDic2(p);
+            Data = PermissionListUtil.GetAllpermissionDic2(permission);
         }
 
         //保存按钮
@@ -76,11 +75,11 @@ namespace TELREBEX.Client.ViewModels.Sys
         {
             try
             {
-                var per = GetPermission();
-                var du = new { id = Id, permission = per };
-                string json = JsonConvert.SerializeObject(du);
-                var r = Utils.DataRequest.Post<int?>("/role/updateRolePermission", json);
-                if (r.Status == "success")
+                var permission = GetPermission();
+                var param = new { id = Id, permission = permission };
+                string json = JsonConvert.SerializeObject(param);
+                var result = Utils.DataRequest.Post<int?>("/role/updateRolePermission", json);
+                if (result.Status == "success")
                 {
                     MessageBox.Show(Utils.Language.Get("Lang.UpdateSuccess"));
                     win.DialogResult = true;
@@ -99,43 +98,43 @@ namespace TELREBEX.Client.ViewModels.Sys
         private string GetPermission()
         {
 
-            var per = "";
+            var codes = "";
             if (Data == null || Data.Count == 0)
             {
-                return per;
+                return codes;
             }
-            foreach (var s in Data)
+            foreach (var module in Data)
             {
-                var p = s.ChildrenData;
-                if (p == null || p.Count == 0)
+                var areas = module.ChildrenData;
+                if (areas == null || areas.Count == 0)
                 {
                     continue;
                 }
-                foreach (var q in p)
+                foreach (var area in areas)
                 {
-                    var r = q.PermissionListData;
-                    if (r == null || r.Count == 0)
+                    var permissions = area.PermissionListData;
+                    if (permissions == null || permissions.Count == 0)
                     {
                         continue;
                     }
-                    foreach (var so in r)
+                    foreach (var permission in permissions)
                     {
 
 
-                        if (so.IsSelected)
+                        if (permission.IsSelected)
                         {
-                            per = per +"," + so.Code;
+                            codes = codes +"," + permission.Code;
                         }
                     }
                 }
 
             }
-            if (per.Length == 0)
+            if (codes.Length == 0)
             {
-                return per;
+                return codes;
             }
 
-            return per.Substring(1);
+            return codes.Substring(1);
         }
 
         private void Cancel(Window win)

@@ -213,8 +213,7 @@ namespace TELREBEX.Client.ViewModels.Sys
                                              where 1 = 1
                                              order by t.create_date desc)
                                      where rownum <= 5000";
-                        var dt = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
-                        e.Result = dt;
+                        e.Result = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
                     }
                     catch (Exception ex)
                     {
@@ -241,20 +240,20 @@ namespace TELREBEX.Client.ViewModels.Sys
                 List<string> delids = DataTable?.AsEnumerable().Where(i => bool.Parse(i["IsSelected"].ToString())).Select(i => i["ID"].ToString()).ToList() ?? new List<string>();
                 if (delids.Count > 0)
                 {
-                    var mr = MessageBox.Show(Language.Get("Lang.Tips.ConfirmDelete"), Language.Get("Lang.Title.Alert")
+                    var confirm = MessageBox.Show(Language.Get("Lang.Tips.ConfirmDelete"), Language.Get("Lang.Title.Alert")
                         , MessageBoxButton.OKCancel, MessageBoxImage.Question);
-                    if (mr == MessageBoxResult.OK)
+                    if (confirm == MessageBoxResult.OK)
                     {
                         List<object> ids = new List<object>();
-                        foreach (string p in delids)
+                        foreach (string id in delids)
                         {
                             Dictionary<String, object> dic = new Dictionary<String, object>();
-                            dic.Add("id", Converter.Convert<int>(p.ToString()));
+                            dic.Add("id", Converter.Convert<int>(id.ToString()));
                             ids.Add(dic);
                         }
-                        string result = JsonConvert.SerializeObject(ids);
+                        string json = JsonConvert.SerializeObject(ids);
 
-                        var responsResult = DataRequest.Post<int?>("/tracking/deleteTrackingConfig", result);
+                        var responsResult = DataRequest.Post<int?>("/tracking/deleteTrackingConfig", json);
                         if (responsResult.Status == "success")
                         {
                             MessageBox.Show(Language.Get("Lang.DeleteSuccess"));
@@ -282,8 +281,7 @@ namespace TELREBEX.Client.ViewModels.Sys
         {
             TrackSettingInputWindow win = new TrackSettingInputWindow();
             (win.DataContext as TrackSettingInputViewModel).Id = null;
-            var dialogResult = win.ShowDialog();
-            if (dialogResult == true)
+            if (win.ShowDialog() == true)
             {
                 Query();
             }
@@ -299,8 +297,7 @@ namespace TELREBEX.Client.ViewModels.Sys
             int? id = Converter.Convert<int?>(Row.Row["ID"]);
             TrackSettingInputWindow win = new TrackSettingInputWindow();
             (win.DataContext as TrackSettingInputViewModel).Id = id;
-            var dialogResult = win.ShowDialog();
-            if (dialogResult == true)
+            if (win.ShowDialog() == true)
             {
                 Query();
             }

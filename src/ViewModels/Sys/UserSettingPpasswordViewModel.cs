@@ -133,20 +133,20 @@ namespace TELREBEX.Client.ViewModels.Sys
             {
                 IsHiddenSaveCommand = VisibilityModel.COLLAPSED;
                 var loginModel = SerializeUtils.Get<LoginSettingModel>();
-                var list = loginModel.Permission;
+                var permission = loginModel.Permission;
                 if (Id == null)
                 {
                     return;
                 }
-                if (list != null && list.Count > 0)
+                if (permission != null && permission.Count > 0)
                 {
                     if (UserPermition.HasPermition(Language.TryGet("Lang.RolePermissionsSetting.UpdatePassword")))
                     {
                         IsHiddenSaveCommand = VisibilityModel.VISIBLE;
                     }
                 }
-                string myselect = $@" select s.id, s.name,s.account from t_user s where s.id=?";
-                this.Data = DataRequest.QueryDictionary(myselect, new object[] { Id }, true);
+                string sql = $@" select s.id, s.name,s.account from t_user s where s.id=?";
+                this.Data = DataRequest.QueryDictionary(sql, new object[] { Id }, true);
                 if (Data != null)
                 {
                     ClientId = this.Data["ID"].ToString().Convert<int>();
@@ -172,16 +172,16 @@ namespace TELREBEX.Client.ViewModels.Sys
                         return;
                     }
                     var data = new { ID = ClientId, PASSWORD = Views.Sys.UpdateUserpassword.MD5Encrypt32(OldPass), NEW_PASSWORD = PassWord };
-                    string PD = JsonConvert.SerializeObject(data);
-                    var pdResult = DataRequest.Post<int?>("/user/updatePasswd", PD, 60000, true);
-                    if (pdResult.Status == "success")
+                    string json = JsonConvert.SerializeObject(data);
+                    var result = DataRequest.Post<int?>("/user/updatePasswd", json, 60000, true);
+                    if (result.Status == "success")
                     {
                         MessageBox.Show(Language.Get("Lang.UpdateSuccess"));
                         win.DialogResult = true;
                     }
                     else
                     {
-                        MessageBox.Show(Language.Get("Lang.UpdateFailed") + pdResult.Message);
+                        MessageBox.Show(Language.Get("Lang.UpdateFailed") + result.Message);
                     }
                 }
                 catch (Exception ex)

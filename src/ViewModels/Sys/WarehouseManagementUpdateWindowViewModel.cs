@@ -391,8 +391,8 @@ namespace TELREBEX.Client.ViewModels.Sys
                 }
 
                 List<object> list = new List<object>();
-                var arg3 = new { Id, Code, Name, Country, State, City, ZipCode, ContactPerson, ContactPhone, Address, Status, Memo };
-                list.Add(arg3);
+                var data = new { Id, Code, Name, Country, State, City, ZipCode, ContactPerson, ContactPhone, Address, Status, Memo };
+                list.Add(data);
                 string json = JsonConvert.SerializeObject(list);
                 Result<int?> result = null;
                 if (Id == null || Id == 0)

@@ -45,10 +45,10 @@ namespace TELREBEX.Client.Views.Sys
         internal static string MD5Encrypt32(string password)
         {
             MD5 md5 = new MD5CryptoServiceProvider();
-            byte[] t = md5.ComputeHash(Encoding.GetEncoding("utf-8").GetBytes(password));
+            byte[] hash = md5.ComputeHash(Encoding.GetEncoding("utf-8").GetBytes(password));
             StringBuilder sb = new StringBuilder();
 
-            foreach (byte b in t)
+            foreach (byte b in hash)
             {
                 sb.Append(b.ToString("x2"));
             }
@@ -77,14 +77,14 @@ namespace TELREBEX.Client.Views.Sys
                 {
                     ReNewPasswordErrorMsg.Content = Utils.Language.Get("Lang.UpdateUserpassword.Msg4"); return;
                 }
-                var aa = new
+                var request = new
                 {
                     id = Id,
                     oldPasswd = MD5Encrypt32(oldPasswd),
                     newPasswd = passowrd
                 };
-                var bb = Newtonsoft.Json.JsonConvert.SerializeObject(aa);
-                var result = DataRequest.Post<int?>("/user/updateOwnPasswd", bb, 60000, true);
+                var json = Newtonsoft.Json.JsonConvert.SerializeObject(request);
+                var result = DataRequest.Post<int?>("/user/updateOwnPasswd", json, 60000, true);
                 if (result.Status == "success")
                 {
                     MessageBox.Show(Utils.Language.Get("Lang.UpdateSuccess"));

@@ -143,13 +143,13 @@ namespace TELREBEX.Client.ViewModels.Sys.SystemSetting
                 // Each element of the stored array carries action, trackingName, trackingAlias,
                 // trackingStatus and status.
                 string sql = string.Format(" SELECT KEY,VALUE FROM t_config where key = '{0}'", Language.Get("Lang.Config.Key.4"));
-                DataTable aadd = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
+                DataTable configTable = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
                 // Stays empty when no config row exists. Deserializing an empty string gives null,
                 // so the table then holds only padded rows.
-                string aa5 = "";
-                if (aadd != null && aadd.Rows.Count != 0)
+                string json = "";
+                if (configTable != null && configTable.Rows.Count != 0)
                 {
-                    aa5 = Converter.Convert<string>(aadd.Rows[0]["VALUE"]);
+                    json = Converter.Convert<string>(configTable.Rows[0]["VALUE"]);
                 }
                 DataTable dt = new DataTable();
                 DataRow row = null;
@@ -159,7 +159,7 @@ namespace TELREBEX.Client.ViewModels.Sys.SystemSetting
                 dt.Columns.Add("TRACENAME", typeof(string));
                 dt.Columns.Add("TRACEALIAS", typeof(string));
                 dt.Columns.Add(DataColumnUtils.IsSelectedDefaultFalse);
-                JArray array = (JArray)JsonConvert.DeserializeObject(aa5);
+                JArray array = (JArray)JsonConvert.DeserializeObject(json);
                 if (array != null)
                 {
                     foreach (var item in array)
@@ -236,9 +236,9 @@ namespace TELREBEX.Client.ViewModels.Sys.SystemSetting
             // posted body carries JSON inside a string.
             db<string, string> dbClass = new db<string, string>(Language.Get("Lang.Config.Key.4"), data_json.ToString());//json实体
             string data = JsonConvert.SerializeObject(dbClass);
-            string sql1 = string.Format("SELECT KEY,VALUE FROM t_config where key = '{0}'", Language.Get("Lang.Config.Key.4"));
+            string sql = string.Format("SELECT KEY,VALUE FROM t_config where key = '{0}'", Language.Get("Lang.Config.Key.4"));
             // Whether the key already exists decides between the update and add endpoints.
-            DataTable dt = DataRequest.Query(sql1, DataColumnUtils.IsSelectedDefaultFalse);
+            DataTable dt = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse);
             if (dt.Rows.Count > 0)
             {
                 Result<int?> result = DataRequest.Post<int?>("/config/update", data, 60000, true);//更新
