@@ -424,21 +424,21 @@ namespace TELREBEX.Client.ViewModels
         {
             try
             {
-                var customerids =
+                var providerIds =
                     (from i in this.Data.AsEnumerable()
                      where bool.Parse(i["IsSelected"].ToString())
                      select i["ID"].ToString()).ToList();
-                if (customerids.Count > 0)
+                if (providerIds.Count > 0)
                 {
-                    var messboxresult = MessageBox.Show(Language.Get("Lang.Alert.ConfirmDeleteSelected", "Lang.ServiceProvider"), Language.Get("Lang.Title.Alert"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
-                    if (messboxresult == MessageBoxResult.OK)
+                    var answer = MessageBox.Show(Language.Get("Lang.Alert.ConfirmDeleteSelected", "Lang.ServiceProvider"), Language.Get("Lang.Title.Alert"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
+                    if (answer == MessageBoxResult.OK)
                     {
                         var listid = new List<object>();
-                        foreach (string item in customerids)
+                        foreach (string item in providerIds)
                         {
-                            Dictionary<string, long> idsdcictionarry = new Dictionary<string, long>();
-                            idsdcictionarry.Add("id", long.Parse(item.ToString()));
-                            listid.Add(idsdcictionarry);
+                            Dictionary<string, long> dic = new Dictionary<string, long>();
+                            dic.Add("id", long.Parse(item.ToString()));
+                            listid.Add(dic);
                         }
                         try
                         {

@@ -14,7 +14,7 @@ namespace TELREBEX.Client.ViewModels.Customer
         #region 构造函数
         public TestWeightWindowViewModel()
         {
-            this.SaveCommand = new DelegateCommand<Window>(Update);
+            this.SaveCommand = new DelegateCommand<Window>(Test);
             this.CloseCommand = new DelegateCommand<Window>(CloseWindown);
         }
         #endregion
@@ -24,7 +24,7 @@ namespace TELREBEX.Client.ViewModels.Customer
             win.Close();
         }
 
-        private void Update(Window win)
+        private void Test(Window win)
         {
             try
             {

@@ -21,7 +21,7 @@ namespace TELREBEX.Client.ViewModels.Operate
 
         #region Binding Fields
 
-        private string _inputDictionary;
+        private string _numberType;
         private long? _orderId;
         private DataTable _itemBoxsData;
         #endregion
@@ -39,10 +39,10 @@ namespace TELREBEX.Client.ViewModels.Operate
         /// </summary>
         public string NumberType
         {
-            get { return _inputDictionary; }
+            get { return _numberType; }
             set
             {
-                _inputDictionary = value;
+                _numberType = value;
 
             }
         }

@@ -358,7 +358,7 @@ namespace TELREBEX.Client.ViewModels.Operate
                 }
                 // Sorting by id makes the first row a fixed box, and that box is selected and
                 // loaded by default below.
-                string sql2 = string.Format(@"select
+                string sql = string.Format(@"select
                                                    pl.id,
                                                    pl.packing_no,
                                                    pl.status
@@ -367,7 +367,7 @@ namespace TELREBEX.Client.ViewModels.Operate
                                                     and pl.order_id = {0}
                                                     order by pl.id
                                                     ", OrderId);
-                var boxTable = DataRequest.Query(sql2);
+                var boxTable = DataRequest.Query(sql);
                 // If the order has no boxes, the box list, the SKU grid and the loaded SKU tables
                 // are emptied.
                 if (boxTable == null || boxTable.Rows.Count == 0)

@@ -31,12 +31,12 @@ namespace TELREBEX.Client.ViewModels.Tep
         /// Without a dictionary the label data starts empty rather than null; otherwise the
         /// caller's own instance is kept, so later edits to it show here.
         /// </summary>
-        public BagLabelViewModel(Dictionary<string, Object> d) 
+        public BagLabelViewModel(Dictionary<string, Object> dic) 
         {
             Dic = new Dictionary<string, object>();
-            if (d != null)
+            if (dic != null)
             {
-                Dic = d;
+                Dic = dic;
             }
         }
 	}

@@ -429,10 +429,10 @@ namespace TELREBEX.Client.ViewModels.service
         public void Track()
         {
             var view = new TrackSelectedWindow();
-            var IsDialog = view.ShowDialog();
+            var dialogResult = view.ShowDialog();
             // Fields are copied back only when the dialog closes with a true result. Cancel or
             // close leaves them unchanged.
-            if (IsDialog == true)
+            if (dialogResult == true)
             {
                 this.TrackingStatus = (view.DataContext as TrackSelectedViewModel).TrackingStatus;
                 this.LocalInfo = (view.DataContext as TrackSelectedViewModel).LocalInfo;
@@ -478,7 +478,7 @@ namespace TELREBEX.Client.ViewModels.service
                 {
                     this.Id = 0;
                 }
-                string timeSql = string.Format(@"select
+                string orderSql = string.Format(@"select
                                                     o.id as order_id,
                                                    o.waybill_num,
                                                    o.tracking_num,
@@ -495,7 +495,7 @@ namespace TELREBEX.Client.ViewModels.service
 
                                             where o.id ='{0}'
 ", this.Id);
-                Dictionary<string, object> map = DataRequest.QueryDictionary(timeSql);
+                Dictionary<string, object> map = DataRequest.QueryDictionary(orderSql);
                 // With no matching order, the waybill, transfer number and status keep their
                 // previous values.
                 if (map != null && map.Count > 0)
@@ -717,9 +717,9 @@ namespace TELREBEX.Client.ViewModels.service
                 List<string> list = this.Data.AsEnumerable().Where(i => bool.Parse(i["IsSelected"].ToString())).Select(i => i["ID"].ToString()).ToList();
                 if (list.Count > 0)
                 {
-                    var dr = MessageBox.Show(Language.Get("Lang.ConfirmDeleteSelected", "Lang.OrderTrack"), Language.Get("Lang.Title.Hint"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
+                    var answer = MessageBox.Show(Language.Get("Lang.ConfirmDeleteSelected", "Lang.OrderTrack"), Language.Get("Lang.Title.Hint"), MessageBoxButton.OKCancel, MessageBoxImage.Question);
                     // Nothing is sent unless the user confirms with OK.
-                    if (dr == MessageBoxResult.OK)
+                    if (answer == MessageBoxResult.OK)
                     {
                         // The server receives an array of objects shaped {"id": n}, one for each
                         // selected row.

@@ -293,8 +293,8 @@ namespace TELREBEX.Client.ViewModels.service
             try
             {
                 Views.WIN.ClientSelectWindow win = new Views.WIN.ClientSelectWindow();
-                bool? dr = win.ShowDialog();
-                if (dr == true)
+                bool? dialogResult = win.ShowDialog();
+                if (dialogResult == true)
                 {
                     ClientId = Converter.Convert<int?>(win.ClientId);
                     ClientName = win.ClientName;
@@ -358,23 +358,23 @@ namespace TELREBEX.Client.ViewModels.service
                                           from t_pickup p
                                           left join t_client c on c.id = p.client_id
                                           where 1 = 1 and p.id={0} ", Id);
-                Dictionary<string, object> obj = DataRequest.QueryDictionary(sqlStr);
-                PickupDate = Converter.Convert<DateTime?>(obj["PICKUP_DATE"]);
-                ClientId = Converter.Convert<int?>(obj["CLIENT_ID"]);
-                ClientName = Converter.Convert<string>(obj["CLIENT_NAME"]);
-                Pieces = Converter.Convert<int?>(obj["PIECES"]);
-                Weight = Converter.Convert<decimal?>(obj["WEIGHT"]);
-                Volume = Converter.Convert<decimal?>(obj["VOLUME"]);
-                Province = Converter.Convert<string>(obj["PROVINCE"]);
-                City = Converter.Convert<string>(obj["CITY"]);
-                Address = Converter.Convert<string>(obj["ADDRESS"]);
-                Contact = Converter.Convert<string>(obj["CONTACT"]);
-                Phone = Converter.Convert<string>(obj["PHONE"]);
-                PickupName = Converter.Convert<string>(obj["PICKUP_NAME"]);
-                PickupPhone = Converter.Convert<string>(obj["PICKUP_PHONE"]);
-                LicensePlate = Converter.Convert<string>(obj["LICENSE_PLATE"]);
-                Status = Converter.Convert<int?>(obj["STATUS"]);
-                Memo = Converter.Convert<string>(obj["MEMO"]);
+                Dictionary<string, object> row = DataRequest.QueryDictionary(sqlStr);
+                PickupDate = Converter.Convert<DateTime?>(row["PICKUP_DATE"]);
+                ClientId = Converter.Convert<int?>(row["CLIENT_ID"]);
+                ClientName = Converter.Convert<string>(row["CLIENT_NAME"]);
+                Pieces = Converter.Convert<int?>(row["PIECES"]);
+                Weight = Converter.Convert<decimal?>(row["WEIGHT"]);
+                Volume = Converter.Convert<decimal?>(row["VOLUME"]);
+                Province = Converter.Convert<string>(row["PROVINCE"]);
+                City = Converter.Convert<string>(row["CITY"]);
+                Address = Converter.Convert<string>(row["ADDRESS"]);
+                Contact = Converter.Convert<string>(row["CONTACT"]);
+                Phone = Converter.Convert<string>(row["PHONE"]);
+                PickupName = Converter.Convert<string>(row["PICKUP_NAME"]);
+                PickupPhone = Converter.Convert<string>(row["PICKUP_PHONE"]);
+                LicensePlate = Converter.Convert<string>(row["LICENSE_PLATE"]);
+                Status = Converter.Convert<int?>(row["STATUS"]);
+                Memo = Converter.Convert<string>(row["MEMO"]);
             }
             catch (Exception e)
             {
@@ -434,11 +434,11 @@ namespace TELREBEX.Client.ViewModels.service
                     return;
                 }
                 DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0, 0));
-                long pd = (PickupDate.Value.Ticks - dt.Ticks) / 10000;
+                long pickupDateMillis = (PickupDate.Value.Ticks - dt.Ticks) / TimeSpan.TicksPerMillisecond;
                 var form = new
                 {
                     Id,
-                    PickupDate = pd,
+                    PickupDate = pickupDateMillis,
                     ClientId,
                     Pieces,
                     Weight,

@@ -738,8 +738,8 @@ namespace TELREBEX.Client.ViewModels.service
         {
             try
             {
-                Result<object> re = DataRequest.Post<object>("/order/downloadExecl/" + OrderId, "", 60000, true);
-                if (re.Status == "success")
+                Result<object> result = DataRequest.Post<object>("/order/downloadExecl/" + OrderId, "", 60000, true);
+                if (result.Status == "success")
                 {
                     System.Windows.Forms.SaveFileDialog dlg = new System.Windows.Forms.SaveFileDialog();
                     dlg.Filter = Language.Get("Lang.characters.3");
@@ -747,8 +747,8 @@ namespace TELREBEX.Client.ViewModels.service
                     dlg.FileName = "OrderSupplierListData.xlsx";
                     if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        string bytes = (string)re.Data;
-                        byte[] data = System.Convert.FromBase64String(bytes);
+                        string base64 = (string)result.Data;
+                        byte[] data = System.Convert.FromBase64String(base64);
                         if (System.IO.File.Exists(dlg.FileName))
                         {
                             System.IO.File.Delete(dlg.FileName);
@@ -762,7 +762,7 @@ namespace TELREBEX.Client.ViewModels.service
                 }
                 else
                 {
-                    MessageBox.Show(Language.Get("Lang.SaveFailed") + re.Message);
+                    MessageBox.Show(Language.Get("Lang.SaveFailed") + result.Message);
                     return;
                 }
             }
