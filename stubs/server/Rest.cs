@@ -87,10 +87,10 @@ public static class Rest
         {
             var o = Db.Obj(r.Body);
             long id = Db.NeedId(o);
-            string old = Db.Str(Db.Get(o, "PASSWORD")), neu = Db.Str(Db.Get(o, "NEW_PASSWORD"));
-            if (string.IsNullOrEmpty(neu)) throw new BadRequest("bad body: NEW_PASSWORD missing");
+            string old = Db.Str(Db.Get(o, "PASSWORD")), newPassword = Db.Str(Db.Get(o, "NEW_PASSWORD"));
+            if (string.IsNullOrEmpty(newPassword)) throw new BadRequest("bad body: NEW_PASSWORD missing");
             int n = await Db.Exec(r.Db, "update t_user set password = $1, modify_user = $2, modify_date = now() where id = $3 and lower(password) = lower($4)",
-                Md5(neu), r.User, id, old ?? "");
+                Md5(newPassword), r.User, id, old ?? "");
             return n == 0 ? throw new BadRequest($"no user {id} with that password") : n;
         });
         // own password: {id, oldPasswd (MD5 hex), newPasswd (plain)} from the page
@@ -98,10 +98,10 @@ public static class Rest
         {
             var o = Db.Obj(r.Body);
             long id = Db.NeedId(o);
-            string old = Db.Str(Db.Get(o, "oldPasswd")), neu = Db.Str(Db.Get(o, "newPasswd"));
-            if (string.IsNullOrEmpty(old) || string.IsNullOrEmpty(neu)) throw new BadRequest("bad body: old and new password expected");
+            string old = Db.Str(Db.Get(o, "oldPasswd")), newPassword = Db.Str(Db.Get(o, "newPasswd"));
+            if (string.IsNullOrEmpty(old) || string.IsNullOrEmpty(newPassword)) throw new BadRequest("bad body: old and new password expected");
             int n = await Db.Exec(r.Db, "update t_user set password = $1, modify_user = $2, modify_date = now() where id = $3 and account = $2 and lower(password) = lower($4)",
-                Md5(neu), r.User, id, old);
+                Md5(newPassword), r.User, id, old);
             return n == 0 ? throw new BadRequest("the old password is wrong, or the id is not the signed-in user") : n;
         });
 
@@ -110,7 +110,7 @@ public static class Rest
         {
             var o = Db.Obj(n);
             string k = Db.Str(Db.Get(o, "key"));
-            return string.IsNullOrEmpty(k) ? throw new BadRequest("bad body: key missing") : (k, (object)Db.Str(Db.Get(o, "value")));
+            return string.IsNullOrEmpty(k) ? throw new BadRequest("bad body: key missing") : (k, Db.Str(Db.Get(o, "value")));
         }
         P(app, "/config/add", async r =>
         {
@@ -141,9 +141,9 @@ public static class Rest
             foreach (var o in Db.Arr(r.Body).Select(Db.Obj))
             {
                 string name = Db.Str(Db.Get(o, "name"));
-                int k = await Db.Exec(r.Db, "update t_currency set exchange_rate = $2, modify_user = $3, modify_date = now() where name = $1",
+                int updated = await Db.Exec(r.Db, "update t_currency set exchange_rate = $2, modify_user = $3, modify_date = now() where name = $1",
                     name, (object)Db.Dec(Db.Get(o, "exchangeRate")) ?? DBNull.Value, r.User);
-                n += k == 0 ? throw new BadRequest($"no currency {name}") : k;
+                n += updated == 0 ? throw new BadRequest($"no currency {name}") : updated;
             }
             return n;
         });
