@@ -19,7 +19,7 @@ namespace TELREBEX.Client.ViewModels.Operate
 
     /// <summary>
     /// Dialog for checking scanned SKU quantities box by box, then confirming the clearance. Tables
-    /// already loaded are cached per packing number.
+    /// already loaded for the queried order are cached per packing number.
     /// </summary>
     internal class ConfirmationOrderWindowViewModel : NotificationObject
     {
@@ -368,13 +368,13 @@ namespace TELREBEX.Client.ViewModels.Operate
                                                     order by pl.id
                                                     ", OrderId);
                 var boxTable = DataRequest.Query(sql);
-                // If the order has no boxes, the box list, the SKU grid and the loaded SKU tables
-                // are emptied.
+                // The loaded SKU tables belong to the previous order.
+                SkuDictionary.Clear();
+                // If the order has no boxes, the box list and the SKU grid are emptied.
                 if (boxTable == null || boxTable.Rows.Count == 0)
                 {
                     BoxNumsList = new ObservableCollection<BoxNumItem>();
                     initDataTable();
-                    SkuDictionary.Clear();
 
                     return;
                 }
