@@ -26,7 +26,7 @@ CREATE SEQUENCE seq_box;
 CREATE TABLE t_country (id bigserial PRIMARY KEY, code varchar(20), cname varchar(200), ename varchar(200),
   create_user varchar(100), create_date timestamp DEFAULT now(), modify_user varchar(100), modify_date timestamp);
 CREATE TABLE t_organization (id bigserial PRIMARY KEY, name varchar(200), alias varchar(200), type varchar(50), address varchar(500),
-  contact varchar(100), phone varchar(100), status varchar(50), memo varchar(1000),
+  contact varchar(100), phone varchar(100), status varchar(50) DEFAULT '1', memo varchar(1000),
   create_user varchar(100), create_date timestamp DEFAULT now(), modify_user varchar(100), modify_date timestamp);
 CREATE TABLE t_role (id bigserial PRIMARY KEY, name varchar(200), description varchar(1000), permission varchar(4000), status integer DEFAULT 1,
   create_user varchar(100), create_date timestamp DEFAULT now(), modify_user varchar(100), modify_date timestamp);
