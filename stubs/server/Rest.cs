@@ -189,6 +189,7 @@ public static class Rest
             return id is > 0 ? await Db.Update(r.Db, "t_pickup", id.Value, o, r.User) : (int)await Db.Insert(r.Db, "t_pickup", o, r.User);
         });
         Crud(app, "/serviceProvider", "t_service_provider");
+        Crud(app, "/serviceProvider/transaction", "t_service_provider_transaction", update: null, delete: null);
         // {order_id, time, location, info, local_info, status, memo} from the tracking page, or
         // {orderId, trackingAlias, trackingName, status} from the automatic step of an order action (AutoAddTraceRoute).
         P(app, "/tracking/add", async r =>
